@@ -1,0 +1,11 @@
+using PrideTra.Messages;
+
+namespace PrideTra.Games.Campfire
+{
+	/// <summary>
+	/// Sent once the answerer count threshold is reached.
+	/// </summary>
+	public class AllAnswersShownMessage : IMessage
+	{
+	}
+}

@@ -1,0 +1,11 @@
+using PrideTra.Messages;
+
+namespace PrideTra.Games.Campfire
+{
+	/// <summary>
+	/// Signals that the narrator has started speaking.
+	/// </summary>
+	public class NaratorStartedSpeakingMessage : IMessage
+	{
+	}
+}

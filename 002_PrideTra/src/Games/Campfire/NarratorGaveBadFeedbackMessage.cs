@@ -1,0 +1,11 @@
+using PrideTra.Messages;
+
+namespace PrideTra.Games.Campfire
+{
+	/// <summary>
+	/// Signals that the narrator gave bad feedback.
+	/// </summary>
+	public class NarratorGaveBadFeedbackMessage : IMessage
+	{
+	}
+}

@@ -1,0 +1,9 @@
+using PrideTra.Messages;
+
+namespace PrideTra.Games
+{
+    /// <summary>
+    /// Makes GameController show the instructions again.
+    /// </summary>
+    public sealed class HelpButtonClickedMessage : IMessage {}
+}

@@ -1,0 +1,53 @@
+using PrideTra.Helpers;
+using RenlaLor.MoleTunnel;
+using System.Collections;
+using System.Collections.Generic;
+using UnityEngine;
+
+namespace PrideTra.Games.MoleTunnel
+{
+    /// <summary>
+    /// Waits for the bundles to load, then looks up every subject image named in the data.
+    /// </summary>
+    public class MoleTunnelImageTester : MonoBehaviour
+    {
+        private Texture2D[] _images;
+        private MoleTunnelData _data;
+
+        public IEnumerator Start()
+        {
+            // Polls once per frame until the asset bundles have loaded.
+            while(!AssetBundleProvider.IsSuccesfull)
+            {
+                yield return null;
+            }
+
+            string bundleName = "moletunnel";
+            AssetBundle b = AssetBundleProvider.GetAssetBundle(bundleName);
+            if(b != null)
+            {
+                var serializedData = b.LoadAsset<TextAsset>("Data.xml").text;
+                _data = XmlSerializer.DeserializeXml<MoleTunnelData>(serializedData);
+                _images = b.LoadAllAssets<Texture2D>();
+            }
+            else
+            {
+                Debug.LogFormat("error_{0}_assetbundles_load_failed", bundleName);
+            }
+
+            // Runs even when the bundle failed to load, in which case _data is still null.
+            DoTest();
+        }
+
+        private void DoTest()
+        {
+            foreach(var x in _data.Exercises)
+            {
+                if(x.SubjectImage != null)
+                {
+                   var image = _images.FindByName(x.SubjectImage);
+                }
+            }
+        }
+    }
+}

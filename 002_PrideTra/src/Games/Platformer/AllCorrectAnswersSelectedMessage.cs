@@ -1,0 +1,11 @@
+using PrideTra.Messages;
+
+namespace PrideTra.Games.Platformer
+{
+    /// <summary>
+    /// Message with no data, named for every correct answer being selected.
+    /// </summary>
+    public sealed class AllCorrectAnswersSelectedMessage : IMessage
+    {
+    }
+}

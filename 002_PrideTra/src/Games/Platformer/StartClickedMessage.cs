@@ -1,0 +1,11 @@
+using PrideTra.Messages;
+
+namespace PrideTra.Games.Platformer
+{
+    /// <summary>
+    /// Sent when the game is started, before the intro plays.
+    /// </summary>
+    public sealed class StartClickedMessage : IMessage
+    {
+    }
+}

@@ -1,0 +1,129 @@
+using UnityEngine;
+using System;
+using System.Linq;
+using System.Collections.Generic;
+using UnityEngine.Playables;
+using UnityEngine.Timeline;
+using Cinemachine;
+using PrideTra.Messages;
+using PrideTra.Audio;
+using PrideTra.Helpers;
+
+namespace PrideTra
+{
+/// <summary>
+/// Top-level hub machine: closed book, theme selection and village, with a timeline and sound per
+/// configured transition.
+/// </summary>
+public sealed class HUBMachine : AbstractStateMachine<HUBMachine>
+{
+	[SerializeField]
+	private ElviTraDirector _director                       = null;
+	[SerializeField]
+	private List<StateTransitionAnimationData> _stateTransitionAnimations = null;
+	
+	protected override List<Type> SupportedStates
+	{
+		get
+		{
+			var stateTypes = new List<Type>();
+			stateTypes.Add(typeof(ClosedState));
+			stateTypes.Add(typeof(ThemeSelectionState));
+			stateTypes.Add(typeof(VillageState));
+
+			return stateTypes;
+		}
+	}
+
+	protected override void Awake()
+	{
+		base.Awake();
+
+		MessageSystem.AddListener<CloseButtonClickedMessage>(OnCloseButtonClicked);
+	}
+
+	private void Start()
+	{
+		var backgroundMusic = Resources.Load<AudioClip>("berenlied_instr");
+
+		MonoSingleton<AudioMixerController>.Instance.PlayBackgroundMusic(backgroundMusic);
+
+		MessageSystem.BroadCastToOthers(new HubEnteredMessage(), this);
+
+		// ClosedState immediately requests the configured first page, so the first transition runs
+		// on the next Update.
+		this.EnterState(ElviTraStateName.ClosedBook);
+	}
+
+	protected override void OnDestroy()
+	{
+		MessageSystem.BroadCastToOthers(new HubExitedMessage(), this);
+		// Unlike VillageMachine, base.OnDestroy is not called, so the states' Destroy and
+		// OnDestroy do not run here.
+		MessageSystem.RemoveListener<CloseButtonClickedMessage>(OnCloseButtonClicked);
+	}
+
+	#region event listeners
+	private void OnCloseButtonClicked(CloseButtonClickedMessage message, object sender)
+	{
+		MessageSystem.BroadCastToOthers(new CloseRequestedMessage(), this);
+	}
+	#endregion
+	#region state transition handling
+	protected override void PerformTransition(ElviTraStateName from, ElviTraStateName to)
+	{
+		bool hasFoundReverseAnimation = false;
+		foreach (var state in _stateTransitionAnimations)
+		{
+			// The first entry matching both ends wins; without a match the next state is entered
+			// at once with no animation or sound.
+			if (state.From == from && state.To == to)
+			{
+				hasFoundReverseAnimation = true;
+				_director.playableAsset = state.TimeLine;
+				BindCinemachineBrain();
+
+				var audioSourceData = new AudioSourceData();
+				audioSourceData.SetToAudioSourceDefaults();
+				audioSourceData.outputAudioMixerGroup = MonoSingleton<AudioMixerController>.Instance.HubMachineTransitionGroup;
+				audioSourceData.clip = state.AudioClip;
+
+				AudioSourcePool.Play(audioSourceData);
+
+				_director.Play(state.IsReversed);
+
+				// The next state is entered only after the full timeline duration, whether it
+				// plays forward or reversed.
+				GoToNextState((float)_director.duration);
+				break;
+			}
+		}
+
+		if (!hasFoundReverseAnimation)
+		{
+			this.GoToNextState();
+		}                
+	}
+
+	private void BindCinemachineBrain()
+	{
+		var cinemachineBrain = UnityEngine.Object.FindObjectOfType<CinemachineBrain>();
+
+		// The asset must be a TimelineAsset; any other PlayableAsset makes this cast null and
+		// throws.
+		foreach (var track in (_director.playableAsset as TimelineAsset).GetOutputTracks())
+		{
+			// Only tracks with a single output of type CinemachineBrain are bound to the scene's
+			// brain, since timeline assets cannot hold scene references.
+			if (track.outputs.Count() == 1)
+			{
+				if (track.outputs.First().outputTargetType == typeof(CinemachineBrain))
+				{
+					_director.SetGenericBinding(track, cinemachineBrain);
+				}
+			}
+		}
+	}
+	#endregion
+}
+}

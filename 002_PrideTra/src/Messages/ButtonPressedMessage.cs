@@ -1,0 +1,13 @@
+namespace PrideTra.Messages
+{
+
+    /// <summary>
+    /// Message carrying no data.
+    /// </summary>
+    public class ButtonPressedMessage : IMessage
+    {
+        public ButtonPressedMessage()
+        {
+        }
+    }
+}

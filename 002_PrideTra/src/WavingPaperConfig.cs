@@ -1,0 +1,14 @@
+using UnityEngine;
+
+[RequireComponent(typeof(Renderer))]
+public sealed class WavingPaperConfig : MonoBehaviour {
+
+	[SerializeField]
+	private int _materialId;
+
+	void Awake () {
+		int hashCode = gameObject.GetInstanceID();
+		// Instance IDs differ per object, so each one gets its own wave offset seed.
+		GetComponent<Renderer>().materials[_materialId].SetInt("_seedWaveOffset", hashCode);
+	}
+}
