@@ -4,7 +4,6 @@ using System.Collections.Generic;
 using UnityEngine;
 using PrideTra.Helpers;
 using RenlaLor.BicycleRace;
-using PrideTra.ApiDownload;
 
 namespace PrideTra.Games.BicycleRace {
 	public sealed class BicycleRaceProvider : ExerciseProvider<BicycleRaceData, BicycleRaceExercise>, IGameExerciseProvider {

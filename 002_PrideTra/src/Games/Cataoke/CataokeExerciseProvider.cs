@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using System.Linq;
 using PrideTra.Helpers;
-using PrideTra.Providers;
 using RenlaLor;
 using RenlaLor.Cataoke;
 using UnityEngine;

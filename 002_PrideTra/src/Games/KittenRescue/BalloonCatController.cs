@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
-using MBExerciseModel.FillInProblems;
 using PrideTra.Helpers;
 using PrideTra.Messages;
 

@@ -1,7 +1,6 @@
 using System.Collections;
 using DG.Tweening;
 using PrideTra.Audio;
-using PrideTra.Events;
 using PrideTra.Helpers;
 using PrideTra.Messages;
 using TMPro;

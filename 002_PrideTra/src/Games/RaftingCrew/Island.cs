@@ -1,11 +1,8 @@
 using System.Collections;
 using System.Collections.Generic;
 using DG.Tweening;
-using MBExerciseModel;
 using PrideTra.Helpers;
 using PrideTra.Messages;
-using Shapes2D;
-using ShapesExtended;
 using UnityEngine;
 
 namespace PrideTra.Games.RaftingCrew

@@ -1,8 +1,6 @@
-using FMODUnity;
 using PrideTra.Audio;
 using PrideTra.Helpers;
 using PrideTra.Messages;
-using Shapes2D;
 using UnityEngine;
 
 namespace PrideTra.Games.RaftingCrew

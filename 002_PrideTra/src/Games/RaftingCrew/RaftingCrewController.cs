@@ -4,7 +4,6 @@ using PrideTra.Helpers;
 using PrideTra.Audio;
 using PrideTra.UI;
 using DG.Tweening;
-using UniDi;
 
 namespace PrideTra.Games.RaftingCrew
 {

@@ -1,6 +1,5 @@
 using PrideTra.Messages;
 using UnityEngine;
-using UniDi;
 using System.Collections.Generic;
 using PrideTra.UI;
 using PrideTra.Helpers;

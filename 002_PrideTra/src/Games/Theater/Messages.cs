@@ -1,5 +1,4 @@
 using PrideTra.Messages;
-using RenlaLor.Paintings;
 using UnityEngine;
 
 namespace PrideTra.Games.Theater

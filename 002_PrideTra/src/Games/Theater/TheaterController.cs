@@ -1,5 +1,4 @@
 using DG.Tweening;
-using PrideTra.Games.Paintings;
 using PrideTra.Helpers;
 using PrideTra.Messages;
 using PrideTra.UI;
