@@ -4,6 +4,7 @@ using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using PrideTra.Messages;
+using PrideTra.Versioning;
 using UnityEngine;
 using UnityEngine.Networking;
 using Debug = UnityEngine.Debug;

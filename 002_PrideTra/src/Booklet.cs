@@ -161,7 +161,7 @@ public sealed class Booklet : MonoBehaviour, IPointerClickHandler
 			if (_flipRoutine != null)
 			{
 				StopCoroutine(_flipRoutine);
-				Destroy(_nextPagePair);
+				Destroy(_nextPagePair.gameObject);
 				_flipRoutine = null;
 			}
 

@@ -124,7 +124,7 @@ namespace PrideTra
             Debug.LogFormat("Environment: {0}", environment);
 
             // The FPS display survives scene loads and is added on every environment except LIVE.
-            if (VersionInfo.Environment != VersionInfo.Environments.LIVE)
+            if (VersionInfo.Environment != MB20Environment.Live)
             {
                 var fpsDisplayObj = new GameObject("FPS Display");
                 Object.DontDestroyOnLoad(fpsDisplayObj);

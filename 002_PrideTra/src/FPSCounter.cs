@@ -14,12 +14,9 @@ namespace PrideTra
         private readonly float _secondsBetweenFPSBatches = 5;
         private readonly List<float> _fpsBatches = new List<float>();
 
-        /// <summary>
-        /// These accumulators are static and shared by all instances, unlike _fpsBatches.
-        /// </summary>
-        private static float _fpsSum;
-        private static float _fpsCounts;
-        private static float _timePassed;
+        private float _fpsSum;
+        private float _fpsCounts;
+        private float _timePassed;
 
         private Coroutine _counterRoutine;
 

@@ -57,9 +57,8 @@ public sealed class HUBMachine : AbstractStateMachine<HUBMachine>
 
 	protected override void OnDestroy()
 	{
+		base.OnDestroy();
 		MessageSystem.BroadCastToOthers(new HubExitedMessage(), this);
-		// Unlike VillageMachine, base.OnDestroy is not called, so the states' Destroy and
-		// OnDestroy do not run here.
 		MessageSystem.RemoveListener<CloseButtonClickedMessage>(OnCloseButtonClicked);
 	}
 

@@ -20,11 +20,10 @@ namespace PrideTra
         {
             if(!string.IsNullOrEmpty(sceneName))
             {
-                // _firstLoad is never set to false here, so each load call subscribes
-                // OnSceneLoaded once more.
                 if(_firstLoad)
                 {
                     SceneManager.sceneLoaded += OnSceneLoaded;
+                    _firstLoad = false;
                 }
 
                 _loading.Add(sceneName);

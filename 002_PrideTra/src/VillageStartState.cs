@@ -1,31 +1,43 @@
-using PrideTra.Helpers;
+using JetBrains.Annotations;
 using PrideTra.Messages;
 
 namespace PrideTra
 {
-/// <summary>
-/// Waits for a subject and records it in VillageMachine.ChosenSubject before moving to
-/// VillageSubject.
-/// </summary>
-public sealed class VillageStartState : AbstractElviTraState<VillageMachine>
-{
-	public override ElviTraStateName StateName => ElviTraStateName.VillageStart;
+    /// <summary>
+    /// State that listens for add subject clicks
+    /// </summary>
+    [UsedImplicitly]
+    public sealed class VillageStartState : AbstractElviTraState<VillageMachine>
+    {
+        public override ElviTraStateName StateName { get { return ElviTraStateName.VillageStart; } }
 
-	protected override void OnEnter()
-	{
-		// Subscribed only while active, so subject selections outside this state are ignored.
-		MessageSystem.AddListener<SubjectSelectedMessage>(OnSubjectSelected);
-	}
+        protected override void OnEnter()
+        {
+            // Entering the start state always clears any earlier choice, so returning here forgets
+            // the last subject.
+            VillageMachine.ChosenSubject = SubjectName.None;
+		
+            MessageSystem.AddListener<SubjectSelectedMessage>(OnSubjectSelected);
+            MessageSystem.AddListener<BackButtonClickedMessage>(OnBackButtonClicked);
+        }
 
-	protected override void OnExit()
-	{
-		MessageSystem.RemoveListener<SubjectSelectedMessage>(OnSubjectSelected);
-	}
+        void OnBackButtonClicked(BackButtonClickedMessage message, object sender)
+        {
+            // Sent to all rather than to others so the parent village state, which owns the theme
+            // transition, also receives it.
+            MessageSystem.BroadCastToAll(new GoBackToThemesMessage(), this);
+        }
 
-	private void OnSubjectSelected(SubjectSelectedMessage message, object sender)
-	{
-		VillageMachine.ChosenSubject = message.SelectedSubject;
-		GoToState(ElviTraStateName.VillageSubject);
-	}
-}
+        void OnSubjectSelected(SubjectSelectedMessage message, object sender)
+        {
+            VillageMachine.ChosenSubject = message.SelectedSubject;
+            GoToState(ElviTraStateName.VillageSubject);
+        }
+
+        protected override void OnExit()
+        {
+            MessageSystem.RemoveListener<SubjectSelectedMessage>(OnSubjectSelected);
+            MessageSystem.RemoveListener<BackButtonClickedMessage>(OnBackButtonClicked);
+        }
+    }
 }

@@ -46,7 +46,7 @@ namespace UnityEngine
 
         public static void LogErrorFormat(Object context, string format, params object[] args) => LogErrorFormat(format, args);
 
-        public static void DrawLine(Vector3 start, Vector3 end, Color color) { }
+        public static void DrawLine(Vector3 start, Vector3 end) { }
     }
 
     public static class Application

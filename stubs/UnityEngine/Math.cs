@@ -68,6 +68,16 @@ namespace UnityEngine
 
         public static Quaternion Inverse(Quaternion q) => new Quaternion(-q.x, -q.y, -q.z, q.w);
 
+        public static Quaternion FromToRotation(Vector3 from, Vector3 to)
+        {
+            var axis = new Vector3(from.y * to.z - from.z * to.y, from.z * to.x - from.x * to.z, from.x * to.y - from.y * to.x);
+            float w = MathF.Sqrt(Dot(from, from) * Dot(to, to)) + Dot(from, to);
+            float length = MathF.Sqrt(Dot(axis, axis) + w * w);
+            return length < 1e-6f ? new Quaternion(1, 0, 0, 0) : new Quaternion(axis.x / length, axis.y / length, axis.z / length, w / length);
+        }
+
+        static float Dot(Vector3 a, Vector3 b) => a.x * b.x + a.y * b.y + a.z * b.z;
+
         public static Quaternion Euler(Vector3 euler) => Euler(euler.x, euler.y, euler.z);
 
         public static Quaternion Euler(float x, float y, float z)

@@ -33,7 +33,7 @@ namespace UnityEngine
         /// <summary>The simulated length of a frame, in seconds.</summary>
         public static float FrameTime = 1f / 60f;
 
-        public static bool IsRunning { get; private set; }
+        public static bool IsRunning { get; private set; } = true;
 
         /// <summary>Loads the boot scene at build index 0 and calls the game's [RuntimeInitializeOnLoadMethod] methods.</summary>
         public static void Boot(string bootScene, params Assembly[] scripts)

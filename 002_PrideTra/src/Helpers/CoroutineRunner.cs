@@ -29,13 +29,18 @@ namespace PrideTra.Helpers
         }
 
         /// <summary>
-        /// Null routines are ignored. The stop is issued on the global singleton.
+        /// Null routines are ignored. The stop is issued on the global singleton and on the scene
+        /// runner, so a routine of either kind stops.
         /// </summary>
         public static void StopRoutine(Coroutine routine)
         {
             if (routine != null && Instance != null)
             {
                 Instance.StopCoroutine(routine);
+            }
+            if (routine != null && sceneCoroutineRunner != null)
+            {
+                sceneCoroutineRunner.StopCoroutine(routine);
             }
         }
     }

@@ -47,7 +47,7 @@ namespace PrideTra.Helpers
         /// The string is converted to UTF-8 bytes and read back before parsing. Parsing uses the
         /// same reader settings as the other loaders.
         /// </summary>
-        public static T DeserializeXml<T>(string xml)
+        public static T DeserializeXml<T>(this string xml)
         {
             T xmld;
             using (StreamReader stream = new StreamReader(new MemoryStream(Encoding.UTF8.GetBytes(xml)), Encoding.UTF8))

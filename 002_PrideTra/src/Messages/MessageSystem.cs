@@ -125,7 +125,7 @@ namespace PrideTra.Messages
 			}
 		}
 
-		public static void BroadCastToAll<T>(T message, Object sender) where T : IMessage
+		public static void BroadCastToAll<T>(T message, Object sender = null) where T : IMessage
 		{
 			BroadCast(message, sender, true);
 		}

@@ -49,7 +49,7 @@ namespace PrideTra.Versioning {
             };
 
             // First get the staging status check from the live build
-            if (VersionInfo.Environment == Environment.Live) {
+            if (VersionInfo.Environment == MB20Environment.Live) {
                 // A live build newer than the server's latest version is switched to staging
                 // status, then the check falls through to a second download.
                 yield return DoDownloadServerVersionInfo((serverVersionInfo) => {

@@ -73,7 +73,7 @@ namespace PrideTra.Games.Cataoke
             {
 				MessageSystem.BroadCastToAll(new CameraMoveStartedMessage(), this);
                 delay = (float)_director.duration;
-                _director.Play(isBackward: true);
+                _director.Play(playReversed: true);
             }
             
             // Stored after the comparison so the next question compares against this one.
@@ -115,7 +115,7 @@ namespace PrideTra.Games.Cataoke
             if (_wasLastAnswerPartOfText)
             {
                 delay = (float) _director.duration;
-                _director.Play(isBackward: true);
+                _director.Play(playReversed: true);
             }
 
             StartCoroutine(DoBroadcastEndSequenceMessage(delay));

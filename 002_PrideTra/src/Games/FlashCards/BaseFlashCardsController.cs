@@ -62,7 +62,7 @@ namespace PrideTra.Games.FlashCards
 		{
 			SpeedName = message.SpeedName;
 			// Slow shows each card for 4 seconds, fast for 2.
-			_exerciseDuration = (message.SpeedName == SpeedName.Slow) ? _slowSpeed : _fastSpeed;
+			_exerciseDuration = (message.SpeedName == SpeedName.SLOW) ? _slowSpeed : _fastSpeed;
 		}
 
 		private void OnExerciseStartTransitionCompleted(ExerciseStartTransitionCompletedMessage message, object sender)

@@ -25,7 +25,7 @@ namespace PrideTra.Games.FlashCards
 
 		private void OnGameSpeedChosen(GameSpeedChosenMessage message, object sender)
 		{
-			_animator.SetTrigger(message.SpeedName == SpeedName.Slow ? _slowHash : _fastHash);
+			_animator.SetTrigger(message.SpeedName == SpeedName.SLOW ? _slowHash : _fastHash);
 		}
 	}
 }

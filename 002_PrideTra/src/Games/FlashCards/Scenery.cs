@@ -39,7 +39,7 @@ namespace PrideTra.Games.FlashCards
             // Slow shows both the slow end and the map extension; fast shows only the fast end.
             _slowEndPrefab.SetActive(message.SpeedName == SpeedName.SLOW);
             _slowMapExtensionPrefab.SetActive(message.SpeedName == SpeedName.SLOW);
-            _fastEndPrefab.SetActive(message.SpeedName == SpeedName.fAST);
+            _fastEndPrefab.SetActive(message.SpeedName == SpeedName.FAST);
         }
     }
 }

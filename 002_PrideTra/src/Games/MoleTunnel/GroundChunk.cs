@@ -1,5 +1,6 @@
 using PrideTra.Helpers;
 using UnityEngine;
+using QuestionBoard = PrideTra.Games.Cataoke.QuestionBoard;
 
 namespace PrideTra.Games.MoleTunnel
 {

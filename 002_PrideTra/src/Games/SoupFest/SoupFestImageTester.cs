@@ -1,4 +1,5 @@
 using System.Collections;
+using PrideTra.Helpers;
 using UnityEngine;
 
 namespace PrideTra.Games.SoupFest

@@ -1,0 +1,9 @@
+namespace PrideTra.Games
+{
+	public enum DirectorSequenceType
+	{
+		Intro,
+		EndSequence,
+		InGameCutscene
+	}
+}

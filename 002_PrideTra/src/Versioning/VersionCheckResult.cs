@@ -1,0 +1,10 @@
+namespace PrideTra.Versioning
+{
+    public enum VersionCheckResult
+    {
+        UpToDate,
+        OutOfDate,
+        UpdateAvailable,
+        FailedToDownload
+    }
+}
