@@ -135,13 +135,17 @@ namespace PrideTra
 
 		/// <summary>
 		/// Picks the download server per environment. Live builds flagged as staging use the
-		/// staging bucket, and any unknown environment falls back to live.
+		/// staging bucket, and any unknown environment falls back to live. The environment
+		/// variable ELVITRA_BUCKET_ADDRESS, when set, points every environment at that server.
 		/// </summary>
 		public static string AWSBucketAdress
 		{
 			get
 			{
 				WarnIfUninitalised();
+				var localBucketAdress = Environment.GetEnvironmentVariable("ELVITRA_BUCKET_ADDRESS");
+				if (!string.IsNullOrEmpty(localBucketAdress))
+					return localBucketAdress;
 				switch (VersionInfo.Environment)
 				{
 					case MB20Environment.Live://check if we are in Staging and change address as needed
