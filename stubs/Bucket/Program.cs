@@ -55,10 +55,7 @@ namespace Bucket
             if (request.HttpMethod == "POST")
             {
                 using var reader = new StreamReader(request.InputStream, Encoding.UTF8);
-                string body = reader.ReadToEnd();
-                if (request.ContentType != null && request.ContentType.StartsWith("application/x-www-form-urlencoded"))
-                    body = Uri.UnescapeDataString(body);
-                Console.WriteLine($"Bug report: {body}");
+                Console.WriteLine($"Bug report: {reader.ReadToEnd()}");
                 return;
             }
             Console.WriteLine($"GET {path}");

@@ -79,18 +79,6 @@ namespace UnityEngine.Networking
 
         public float downloadProgress => isDone ? 1f : 0f;
 
-        public static UnityWebRequest Get(string uri) => new UnityWebRequest(uri, "GET", new DownloadHandlerBuffer(), null);
-
-        /// <summary>Posts the text as a form body, URL-encoded, as Unity's Post(string, string) does.</summary>
-        public static UnityWebRequest Post(string uri, string postData)
-        {
-            var upload = new UploadHandlerRaw(Encoding.UTF8.GetBytes(Uri.EscapeDataString(postData)))
-            {
-                contentType = "application/x-www-form-urlencoded"
-            };
-            return new UnityWebRequest(uri, "POST", new DownloadHandlerBuffer(), upload);
-        }
-
         public void SetRequestHeader(string name, string value) => _headers[name] = value;
 
         public UnityWebRequestAsyncOperation SendWebRequest()

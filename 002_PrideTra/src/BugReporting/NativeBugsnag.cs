@@ -340,10 +340,11 @@ namespace PrideTra.BugReporting
             }
             else
             {
-                using (var www = UnityWebRequest.Post(bugsnagApiUrl, payload))
+                // The payload goes as raw UTF-8; Post(url, string) would send it form-encoded.
+                using (var www = new UnityWebRequest(bugsnagApiUrl, "POST", new DownloadHandlerBuffer(),
+                    new UploadHandlerRaw(System.Text.Encoding.UTF8.GetBytes(payload))))
                 {
-                    // Overrides the content type that Post sets, so the service reads the body as
-                    // JSON.
+                    // Sets the content type, so the service reads the body as JSON.
                     www.SetRequestHeader("Content-Type", "application/json");
                     yield return www.SendWebRequest();
                     if (!string.IsNullOrEmpty(www.error))
