@@ -41,6 +41,19 @@ namespace ElviTra.Tests
 
         /// <summary>Runs frames, waiting on real work such as downloads, until the condition holds.</summary>
         public static bool RunUntil(Func<bool> condition) => Player.RunUntil(condition, 20000, 1);
+
+        /// <summary>Loads a game's content for the theme as its scene does, until the provider sends ContentLoadedMessage.</summary>
+        public static void LoadContent<TData, TExercise>(ExerciseProvider<TData, TExercise> provider, int theme = 1)
+        {
+            Boot();
+            ElviTraSettings.Theme = theme;
+            bool loaded = false;
+            MessageSystem.GenericCallback<ContentLoadedMessage> onLoaded = (m, sender) => loaded |= sender == (object)provider;
+            MessageSystem.AddListener(onLoaded);
+            provider.LoadContent();
+            Assert.True(RunUntil(() => loaded));
+            MessageSystem.RemoveListener(onLoaded);
+        }
     }
 
     public class GameTests

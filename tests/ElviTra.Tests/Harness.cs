@@ -109,12 +109,7 @@ namespace ElviTra.Tests
 
         public static readonly string Repo = FindRepo();
 
-        static string FindRepo()
-        {
-            var dir = new DirectoryInfo(AppContext.BaseDirectory);
-            while (!File.Exists(Path.Combine(dir.FullName, "ElviTra.sln")))
-                dir = dir.Parent;
-            return dir.FullName;
-        }
+        static string FindRepo([System.Runtime.CompilerServices.CallerFilePath] string source = "") =>
+            Path.GetFullPath(Path.Combine(Path.GetDirectoryName(source), "..", ".."));
     }
 }
