@@ -58,6 +58,7 @@ namespace PrideTra
                 }
 
                 MessageSystem.BroadCastToAll(new RuntimeDeepLinkSceneOpenedMessage(), this);
+                Debug.LogFormat("Deep link opened: {0}", link);
             }
         }
 

@@ -38,6 +38,17 @@ namespace UnityEngine
         /// <summary>Loads the boot scene at build index 0 and calls the game's [RuntimeInitializeOnLoadMethod] methods.</summary>
         public static void Boot(string bootScene, params Assembly[] scripts)
         {
+            // -single-instance: as in Unity's player, a second player exits at once.
+            using (var self = System.Diagnostics.Process.GetCurrentProcess())
+            {
+                if (Environment.GetCommandLineArgs().Contains("-single-instance") &&
+                    System.Diagnostics.Process.GetProcessesByName(self.ProcessName).Any(p => p.Id != self.Id))
+                {
+                    Debug.Log("Another instance is already running: exiting");
+                    IsRunning = false;
+                    return;
+                }
+            }
             IsRunning = true;
             MethodInfo[] methods = scripts.SelectMany(a => a.GetTypes())
                 .SelectMany(t => t.GetMethods(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic))

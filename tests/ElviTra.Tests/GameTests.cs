@@ -37,6 +37,9 @@ namespace ElviTra.Tests
             Player.Boot("Boot", typeof(ElviTraMaster).Assembly);
             Assert.True(Player.RunUntil(() => ElviTraSettings.StartupLoadingCompleted && !ElviTraMaster.IsLoadingGame, 100000, 1));
             Assert.Equal("SplashScreen", SceneManager.GetActiveScene().name);
+            // The launcher's tests hand links to games of their own, not to this one.
+            UnityEngine.Object.Destroy(DeepLinkManager.Instance);
+            Player.Frame();
         }
 
         /// <summary>Runs frames, waiting on real work such as downloads, until the condition holds.</summary>

@@ -14,6 +14,7 @@ namespace ElviTra.Tests
     {
         readonly Process _process;
         readonly List<string> _lines = new List<string>();
+        volatile bool _closed;
 
         public Run(string program, IEnumerable<string> args, IDictionary<string, string> environment = null, string folder = null)
         {
@@ -25,7 +26,7 @@ namespace ElviTra.Tests
             foreach (var pair in environment ?? new Dictionary<string, string>())
                 info.Environment[pair.Key] = pair.Value;
             _process = Process.Start(info);
-            _process.OutputDataReceived += (s, e) => { if (e.Data != null) lock (_lines) _lines.Add(e.Data); };
+            _process.OutputDataReceived += (s, e) => { if (e.Data != null) lock (_lines) _lines.Add(e.Data); else _closed = true; };
             _process.ErrorDataReceived += (s, e) => { if (e.Data != null) lock (_lines) _lines.Add(e.Data); };
             _process.BeginOutputReadLine();
             _process.BeginErrorReadLine();
@@ -38,9 +39,10 @@ namespace ElviTra.Tests
 
         public string Output => string.Join("\n", Lines);
 
-        public bool HasExited => _process.HasExited;
-
-        /// <summary>Waits until a line contains the text; false if the time runs out or the process ends first.</summary>
+        /// <summary>
+        /// Waits until a line contains the text; false if the time runs out, or if the process has ended
+        /// and so has every process that writes to its output (such as a game that the launcher started).
+        /// </summary>
         public bool WaitFor(string text, int seconds = 60)
         {
             var watch = Stopwatch.StartNew();
@@ -48,11 +50,8 @@ namespace ElviTra.Tests
             {
                 if (Lines.Any(l => l.Contains(text)))
                     return true;
-                if (_process.HasExited)
-                {
-                    _process.WaitForExit();
+                if (_process.HasExited && _closed)
                     return Lines.Any(l => l.Contains(text));
-                }
                 Thread.Sleep(50);
             }
             return false;
@@ -62,7 +61,7 @@ namespace ElviTra.Tests
         {
             if (!_process.HasExited)
                 _process.Kill(true);
-            _process.WaitForExit();
+            _process.WaitForExit(10000);
         }
     }
 

@@ -5,33 +5,82 @@ using Xunit;
 
 namespace ElviTra.Tests
 {
-    public class LauncherTests
+    /// <summary>
+    /// The launcher run as a user runs it: from a folder that holds the game (ElviTra.exe and the
+    /// player stand-in beside it), as the build lays them out, or from a folder without the game.
+    /// </summary>
+    public class LauncherTests : IDisposable
     {
-        // Runs the built launcher from a folder of its own, as a user would start it.
-        static string RunLauncher(string folder, params string[] args)
+        readonly Bucket _bucket = new Bucket();
+
+        Run Launch(params string[] link)
         {
-            string launcherDir = AppContext.BaseDirectory;
-            foreach (string name in new[] { "ElviTraStartup.dll", "ElviTraStartup.runtimeconfig.json" })
-                File.Copy(Path.Combine(launcherDir, name), Path.Combine(folder, name), true);
-            var info = new ProcessStartInfo("dotnet") { RedirectStandardOutput = true, UseShellExecute = false };
-            info.ArgumentList.Add(Path.Combine(folder, "ElviTraStartup.dll"));
-            foreach (string arg in args)
-                info.ArgumentList.Add(arg);
-            using (Process process = Process.Start(info))
+            var settings = _bucket.Settings;
+            settings["HOME"] = Temp.Folder("home");
+            return new Run("ElviTraStartup", link, settings);
+        }
+
+        public LauncherTests() => StopGames();
+
+        public void Dispose()
+        {
+            StopGames();
+            _bucket.Dispose();
+        }
+
+        static void StopGames()
+        {
+            foreach (Process game in Process.GetProcessesByName("ElviTra"))
             {
-                string output = process.StandardOutput.ReadToEnd();
-                process.WaitForExit();
-                return output;
+                game.Kill();
+                game.WaitForExit();
             }
+        }
+
+        [Fact]
+        public void WithoutALink_StartsTheGame()
+        {
+            using Run launcher = Launch();
+            Assert.True(launcher.WaitFor("Scene loaded: SplashScreen"), launcher.Output);
+        }
+
+        [Fact]
+        public void WithALink_StartsTheGameIntoThatGame()
+        {
+            using Run launcher = Launch("elvitra://open/ThrowGame");
+            Assert.True(launcher.WaitFor("Scene loaded: ThrowGame"), launcher.Output);
+            Assert.DoesNotContain("Scene loaded: SplashScreen", launcher.Output);
+        }
+
+        [Fact]
+        public void WithALinkWhileTheGameRuns_HandsItToTheRunningGame()
+        {
+            using Run running = Launch();
+            Assert.True(running.WaitFor("Scene loaded: SplashScreen"), running.Output);
+
+            using Run second = Launch("elvitra://open/Campfire");
+            Assert.True(second.WaitFor("Connected"), second.Output);
+            Assert.True(second.WaitFor("Another instance is already running: exiting"), second.Output);
+            Assert.True(running.WaitFor("Deep link opened: elvitra://open/Campfire"), running.Output);
+            Assert.True(running.WaitFor("Scene loaded: Campfire"), running.Output);
+        }
+
+        [Fact]
+        public void WithALinkToASceneNoGameOwns_LoadsThatScene()
+        {
+            using Run launcher = Launch("elvitra://open/HUB");
+            Assert.True(launcher.WaitFor("Scene loaded: HUB"), launcher.Output);
         }
 
         [Fact]
         public void WithoutTheGameBesideIt_ReportsNoInstallPath()
         {
-            string folder = Directory.CreateTempSubdirectory("launch").FullName;
-            File.WriteAllText(Path.Combine(folder, "notes.exe"), "");
+            string folder = Temp.Folder("launch");
+            foreach (string name in new[] { "ElviTraStartup.dll", "ElviTraStartup.runtimeconfig.json" })
+                File.Copy(Path.Combine(AppContext.BaseDirectory, name), Path.Combine(folder, name));
 
-            Assert.Equal("Could not find ElviTra install path", RunLauncher(folder).Trim());
+            using Run launcher = new Run("ElviTraStartup", new string[0], folder: folder);
+            Assert.True(launcher.WaitFor("Could not find ElviTra install path"), launcher.Output);
         }
     }
 }
