@@ -111,9 +111,8 @@ namespace PrideTra.Games.BicycleRace {
 				rider.gameObject.SetActive(false);
 			}
 
-			// This destroys the Collision component, not its game object; OnCollisionComplete
-			// removes the whole object.
-			if(_currentCrash != null) Destroy(_currentCrash);
+			// A crash still on screen is removed with its game object before the new one starts.
+			if(_currentCrash != null) Destroy(_currentCrash.gameObject);
 			_currentCrash = Instantiate(_crashPrefab, _columnHandler.ProjectColumnPosition(Vector3.zero, column), Quaternion.identity);
 			_currentCrash.ShowCorrectRiders(activeRiders);
 			MessageSystem.BroadCastToOthers<CollisionStartedMessage>(new CollisionStartedMessage(), this);

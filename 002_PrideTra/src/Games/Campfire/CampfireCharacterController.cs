@@ -50,8 +50,8 @@ namespace PrideTra.Games.Campfire
 			MessageSystem.RemoveListener<AnswerShownMessage>(OnAnswerShown, sender);
 			_answerersReady++;
 
-			// Fires when one fewer than all answerers have reported, for example at 2 of 3.
-			if (_answerersReady == _answerers.Count - 1)
+			// Fires once every answerer has reported, for example at 3 of 3.
+			if (_answerersReady == _answerers.Count)
 			{
 				MessageSystem.BroadCastToAll(new AllAnswersShownMessage(), this);
 			}

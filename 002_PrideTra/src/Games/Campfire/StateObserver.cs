@@ -19,8 +19,7 @@ namespace PrideTra.Games.Campfire
         }
 
         /// <summary>
-        /// Static values survive scene reloads, so a new round starts with whatever the last one
-        /// left.
+        /// Static values survive scene reloads, so they are reset when the observer wakes.
         /// </summary>
         public static bool NaratorIsSpeaking { get; private set; }
         public static bool ExercisePrepared { get; private set; }
@@ -28,6 +27,9 @@ namespace PrideTra.Games.Campfire
 
         private void Awake()
         {
+            NaratorIsSpeaking = false;
+            ExercisePrepared = false;
+            SomeoneIsAnswering = false;
             MessageSystem.AddListener<NaratorStartedSpeakingMessage>(OnNaratorStartedSpeaking);
             MessageSystem.AddListener<NaratorFinishedSpeakingMessage>(OnNaratorFinishedSpeaking);
             MessageSystem.AddListener<AllAnswersShownMessage>(OnAllAnswersShown);

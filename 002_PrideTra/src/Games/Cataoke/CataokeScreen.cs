@@ -50,8 +50,8 @@ namespace PrideTra.Games.Cataoke
 	        {
 		        foreach (var box in _boxes)
 		        {
-					// Destroying the SpriteRenderer component leaves its GameObject in the scene.
-					Destroy(box);
+					// The whole box object goes, not only its SpriteRenderer.
+					Destroy(box.gameObject);
 		        }
 				
 				_boxes.Clear();

@@ -18,7 +18,8 @@ namespace PrideTra.Games.ChickenCoop
     public sealed class ChickenCoopExerciseProvider : ExerciseProvider<ChickenCoopElvitraData, ChickenCoopExercise>, IGameExerciseProvider
     {
         /// <summary>
-        /// Static, so the word order and position carry over between provider instances.
+        /// Static, so every provider instance shares the list; ParseData rebuilds it and restarts
+        /// the position.
         /// </summary>
         private static List<Word> _words = new List<Word>();
 
@@ -70,6 +71,7 @@ namespace PrideTra.Games.ChickenCoop
             // Only words whose theme range covers the current theme, shuffled with a random sort
             // key.
             _words = data.Words.Where(word => PerformThemeCheck(word, ElviTraSettings.Theme)).OrderBy( value => Random.value).ToList();
+            _wordIndex = 0;
             // Distractors come from every letter introduced up to and including the current theme.
             _letters = data.IntroducedLetters.Where( letter => letter.Theme <= ElviTraSettings.Theme).Select( letter => letter.Value).ToList();
         }

@@ -94,10 +94,8 @@ namespace PrideTra.Games.KittenRescue
         #region Message Handlers
         private void OnCorrectBalloonClicked(CorrectAnswerGivenMessage message, object sender)
         {
-            ForgetCurrentBalloon();
-            // Here the anchor is already null, so this removal passes null as the sender, not the
-            // subscribed anchor.
             MessageSystem.RemoveListener<CorrectAnswerGivenMessage>(OnCorrectBalloonClicked, _currentBalloonAnchor);
+            ForgetCurrentBalloon();
         }
 
 
@@ -108,8 +106,8 @@ namespace PrideTra.Games.KittenRescue
             // The disappointed pose starts after a short anticipation delay.
             StartCoroutine(DoScare());
 
-            ForgetCurrentBalloon();
             MessageSystem.RemoveListener<WrongAnswerGivenMessage>(OnWrongBalloonClicked, _currentBalloonAnchor);
+            ForgetCurrentBalloon();
         }
 
 

@@ -11,8 +11,8 @@ namespace PrideTra.Games.MoleTunnel
 
 
         /// <summary>
-        /// Static, so every game piece reads one shared input lock; it starts false until digging
-        /// completes.
+        /// Static, so every game piece reads one shared input lock; each new observer sets it false
+        /// until digging completes.
         /// </summary>
         public static bool UserInputPossible { get; private set; }
 
@@ -21,6 +21,7 @@ namespace PrideTra.Games.MoleTunnel
 
         public StateObserver()
         {
+            UserInputPossible = false;
             MessageSystem.AddListener<PresentClickedMessage>(OnPresentClicked);
             MessageSystem.AddListener<MoleLandedMessage>(OnMoleLanded);
             MessageSystem.AddListener<DiggingCompletedMessage>(OnDiggingCompleted);

@@ -55,7 +55,7 @@ namespace PrideTra.Games.Platformer
             // Floors from an earlier call are destroyed before the list is rebuilt.
             foreach(var floor in _generatedFloors)
             {
-                Destroy(floor);
+                Destroy(floor.gameObject);
             }
             _generatedFloors.Clear();
 

@@ -12,7 +12,8 @@ namespace PrideTra.Games.Platformer
     public sealed class PlatformerExerciseProvider : ExerciseProvider<PlatformerData, PlatformerExercise>, IGameExerciseProvider
     {
         /// <summary>
-        /// Static, so content parsed once stays for every later provider instance.
+        /// Static and shared by every provider instance; ParseData refills it for the theme of each
+        /// load.
         /// </summary>
         private static readonly List<WordGroup> _platformerContent = new List<WordGroup>();
 
@@ -58,6 +59,7 @@ namespace PrideTra.Games.Platformer
 
         protected override void ParseData(PlatformerData data, AssetBundle bundle)
         {
+            _platformerContent.Clear();
             foreach (var group in data.WordGroups)
             {
                 // Only groups for the theme active at parse time are kept.

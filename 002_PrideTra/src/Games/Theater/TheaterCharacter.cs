@@ -243,9 +243,8 @@ namespace PrideTra.Games.Theater
             _drag.IsEnabled = true;
             _generalAnchor.gameObject.SetActive(true);
             
-            // This kills tweens on the root transform only; the anchor tweens below target
-            // _generalAnchor.
-            this.transform.DOKill();
+            // Stops a running fall, so its completion cannot hide the character again.
+            _generalAnchor.DOKill();
             _generalAnchor.DOLocalMove(_upPosition, 0.5f).SetEase(DG.Tweening.Ease.OutBack);
         }
         
@@ -253,7 +252,7 @@ namespace PrideTra.Games.Theater
         {
             _drag.IsEnabled = false;
             
-            this.transform.DOKill();
+            _generalAnchor.DOKill();
             _generalAnchor.DOLocalMove(_downPosition, 0.375f).SetEase(DG.Tweening.Ease.InBack)
                 .OnComplete(()=>
                 {
