@@ -18,7 +18,7 @@ namespace DG.Tweening
 {
     public delegate void TweenCallback();
 
-    public enum Ease { Linear, InSine, OutSine, InOutSine, OutQuad, InCubic, InOutCubic, OutExpo, InBack, OutBack, OutBounce }
+    public enum Ease { InSine, OutSine, InOutSine, OutQuad, InCubic, InOutCubic, OutExpo, InBack, OutBack, OutBounce }
 
     public enum RotateMode { Fast, LocalAxisAdd }
 
@@ -340,8 +340,8 @@ namespace DG.Tweening
         public static Tweener DOLocalMoveZ(this Transform target, float endValue, float duration) =>
             Tweens.Axis(target, () => target.localPosition, v => target.localPosition = v, 2, endValue, duration);
 
-        public static Tweener DORotate(this Transform target, Vector3 endValue, float duration, RotateMode mode = RotateMode.Fast) =>
-            Tweens.Rotate(target, () => target.rotation, q => target.rotation = q, endValue, duration, mode);
+        public static Tweener DORotate(this Transform target, Vector3 endValue, float duration) =>
+            Tweens.Rotate(target, () => target.rotation, q => target.rotation = q, endValue, duration, RotateMode.Fast);
 
         public static Tweener DOLocalRotate(this Transform target, Vector3 endValue, float duration, RotateMode mode = RotateMode.Fast) =>
             Tweens.Rotate(target, () => target.localRotation, q => target.localRotation = q, endValue, duration, mode);
@@ -442,8 +442,6 @@ namespace DG.Tweening
             const float back = 1.70158f;
             switch (ease)
             {
-                case Ease.Linear:
-                    return t;
                 case Ease.InSine:
                     return 1f - (float)Math.Cos(t * Math.PI / 2);
                 case Ease.OutSine:

@@ -1,10 +1,8 @@
 // Stand-in for the plug-in demo's ExamplesController: the list of named examples that GetName reads.
-using System;
 using UnityEngine;
 
 public class ExamplesController : MonoBehaviour
 {
-    [Serializable]
     public class Example
     {
         public string Name;

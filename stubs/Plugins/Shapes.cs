@@ -1,4 +1,4 @@
-// Stand-in for the Shapes plug-in: a polyline whose points are stored; nothing is drawn.
+// Stand-in for the Shapes plug-in: a polyline with its list of points; nothing is drawn.
 using System.Collections.Generic;
 using UnityEngine;
 
@@ -6,15 +6,12 @@ namespace Shapes
 {
     public struct PolylinePoint
     {
-        public Vector3 point;
-
-        public PolylinePoint(Vector3 point) => this.point = point;
     }
 
     public class Polyline : MonoBehaviour
     {
         public List<PolylinePoint> points = new List<PolylinePoint>();
 
-        public void SetPointPosition(int index, Vector3 position) => points[index] = new PolylinePoint(position);
+        public void SetPointPosition(int index, Vector3 position) => points[index] = new PolylinePoint();
     }
 }

@@ -1,7 +1,7 @@
 // Stand-in for the Unity engine: assets read from files. Resources.Load reads a Resources folder
 // beside the program; an AssetBundle is a zip archive. Text files load as TextAsset, PNG and JPEG
-// images as Texture2D or Sprite (their size read from the file), WAV sounds as AudioClip (their
-// length read from the file), and a ScriptableObject from <name>.json through JsonUtility.
+// images as Texture2D or Sprite, WAV sounds as AudioClip (their length read from the file), and a
+// ScriptableObject from <name>.json through JsonUtility.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -13,58 +13,25 @@ namespace UnityEngine
 {
     public partial class TextAsset : Object
     {
-        public TextAsset() : this("") { }
+        internal TextAsset(byte[] data) => text = new StreamReader(new MemoryStream(data), Encoding.UTF8, true).ReadToEnd();
 
-        public TextAsset(string text) => bytes = Encoding.UTF8.GetBytes(text);
-
-        internal TextAsset(byte[] data) => bytes = data;
-
-        public byte[] bytes { get; }
-
-        public string text => new StreamReader(new MemoryStream(bytes), Encoding.UTF8, true).ReadToEnd();
+        public string text { get; }
 
         public override string ToString() => text;
     }
 
-    public partial class Texture : Object
-    {
-        public virtual int width { get; set; }
-
-        public virtual int height { get; set; }
-    }
+    public partial class Texture : Object { }
 
     public partial class Texture2D : Texture
     {
-        public Texture2D(int width, int height)
-        {
-            this.width = width;
-            this.height = height;
-        }
+        public Texture2D(int width, int height) { }
     }
 
-    public partial class Sprite : Object
-    {
-        public Texture2D texture { get; private set; }
-
-        public Rect rect { get; private set; }
-
-        public Vector2 pivot { get; private set; }
-
-        public static Sprite Create(Texture2D texture, Rect rect, Vector2 pivot) =>
-            new Sprite { texture = texture, rect = rect, pivot = pivot, name = texture?.name };
-
-        public static Sprite Create(Texture2D texture, Rect rect, Vector2 pivot, float pixelsPerUnit) => Create(texture, rect, pivot);
-    }
+    public partial class Sprite : Object { }
 
     public partial class AudioClip : Object
     {
         public float length { get; internal set; }
-
-        public int frequency { get; internal set; } = 44100;
-
-        public int channels { get; internal set; } = 1;
-
-        public int samples => (int)(length * frequency);
     }
 
     /// <summary>Turns a file's bytes into the asset type that its extension names.</summary>
@@ -94,27 +61,11 @@ namespace UnityEngine
             if (TextExtensions.Contains(ext))
                 asset = new TextAsset(data);
             else if (ImageExtensions.Contains(ext))
-            {
-                var texture = new Texture2D(0, 0) { name = name };
-                ReadImageSize(data, texture);
-                asset = type == typeof(Sprite)
-                    ? Sprite.Create(texture, new Rect(0, 0, texture.width, texture.height), new Vector2(0.5f, 0.5f))
-                    : (Object)texture;
-            }
+                asset = type == typeof(Sprite) ? new Sprite() : (Object)new Texture2D(0, 0);
             else
                 asset = new AudioClip { length = WavLength(data) };
             asset.name = name;
             return asset;
-        }
-
-        static void ReadImageSize(byte[] data, Texture2D texture)
-        {
-            // PNG: the IHDR chunk holds width and height, big-endian, from byte 16.
-            if (data.Length >= 24 && data[0] == 0x89 && data[1] == 'P')
-            {
-                texture.width = (data[16] << 24) | (data[17] << 16) | (data[18] << 8) | data[19];
-                texture.height = (data[20] << 24) | (data[21] << 16) | (data[22] << 8) | data[23];
-            }
         }
 
         /// <summary>A WAV file's length: the data chunk's size over the byte rate of its fmt chunk.</summary>
@@ -139,14 +90,12 @@ namespace UnityEngine
 
     public static class Resources
     {
-        /// <summary>The Resources folder; by default the one beside the program.</summary>
-        public static string Root { get; set; } = Path.Combine(AppContext.BaseDirectory, "Resources");
-
         public static T Load<T>(string path) where T : Object => (T)Load(path, typeof(T));
 
         public static Object Load(string path, Type type)
         {
-            string folder = Path.Combine(Root, Path.GetDirectoryName(path) ?? "");
+            // The Resources folder beside the program.
+            string folder = Path.Combine(AppContext.BaseDirectory, "Resources", Path.GetDirectoryName(path) ?? "");
             string name = Path.GetFileName(path);
             if (!Directory.Exists(folder))
                 return null;
@@ -232,8 +181,6 @@ namespace UnityEngine
         public T[] LoadAllAssets<T>() where T : Object =>
             _entries.Where(e => AssetFiles.Fits(e.Key, typeof(T)))
                 .Select(e => (T)AssetFiles.Make(e.Key, e.Value, typeof(T))).ToArray();
-
-        public string[] GetAllAssetNames() => _entries.Keys.ToArray();
 
         public void Unload(bool unloadAllLoadedObjects)
         {

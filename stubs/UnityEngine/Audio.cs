@@ -1,12 +1,10 @@
 // Stand-in for the Unity engine's audio: AudioSource (nothing is heard, but a played clip counts as
-// playing for its length in unscaled time) and UnityEngine.Audio's mixer and groups (plain values).
-using System.Collections.Generic;
-
+// playing for its length in unscaled time) and UnityEngine.Audio's mixer and groups (plain: nothing is mixed).
 namespace UnityEngine
 {
-    public enum AudioVelocityUpdateMode { Auto, Fixed, Dynamic }
+    public enum AudioVelocityUpdateMode { Auto }
 
-    public enum AudioRolloffMode { Logarithmic, Linear, Custom }
+    public enum AudioRolloffMode { Logarithmic }
 
     public class AudioSource : Behaviour
     {
@@ -85,16 +83,6 @@ namespace UnityEngine.Audio
 
     public class AudioMixer : Object
     {
-        readonly Dictionary<string, float> _values = new Dictionary<string, float>();
-
-        /// <summary>Sets an exposed parameter.</summary>
-        public bool SetFloat(string name, float value)
-        {
-            _values[name] = value;
-            return true;
-        }
-
-        /// <summary>Reads an exposed parameter; false if it was never set.</summary>
-        public bool GetFloat(string name, out float value) => _values.TryGetValue(name, out value);
+        public bool SetFloat(string name, float value) => true;
     }
 }

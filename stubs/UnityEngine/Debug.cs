@@ -7,8 +7,6 @@ namespace UnityEngine
 {
     public enum LogType { Error, Assert, Warning, Log, Exception }
 
-    public enum RuntimePlatform { WindowsPlayer, LinuxPlayer }
-
     public static class Debug
     {
         static void Write(LogType type, string message, string stackTrace)
@@ -18,8 +16,6 @@ namespace UnityEngine
         }
 
         public static void Log(object message) => Write(LogType.Log, message?.ToString(), Environment.StackTrace);
-
-        public static void Log(object message, Object context) => Log(message);
 
         public static void LogWarning(object message) => Write(LogType.Warning, message?.ToString(), Environment.StackTrace);
 
@@ -32,15 +28,11 @@ namespace UnityEngine
         public static void LogException(Exception exception) =>
             Write(LogType.Exception, $"{exception.GetType().Name}: {exception.Message}", exception.StackTrace ?? "");
 
-        public static void LogException(Exception exception, Object context) => LogException(exception);
-
         public static void LogFormat(string format, params object[] args) => Log(string.Format(format, args));
 
         public static void LogFormat(Object context, string format, params object[] args) => LogFormat(format, args);
 
         public static void LogWarningFormat(string format, params object[] args) => LogWarning(string.Format(format, args));
-
-        public static void LogWarningFormat(Object context, string format, params object[] args) => LogWarningFormat(format, args);
 
         public static void LogErrorFormat(string format, params object[] args) => LogError(string.Format(format, args));
 
@@ -73,32 +65,15 @@ namespace UnityEngine
 
         public static bool isMobilePlatform => false;
 
-        public static RuntimePlatform platform => RuntimePlatform.WindowsPlayer;
-
-        public static string companyName { get; set; } = "DefaultCompany";
-
-        public static string productName { get; set; } = "ElviTra";
-
-        public static string version { get; set; } = "1.0";
-
-        public static string unityVersion => "2021.3";
-
-        public static int targetFrameRate { get; set; } = -1;
-
         /// <summary>The player's data folder; the host may point it elsewhere before boot.</summary>
         public static string persistentDataPath { get; set; } = Path.Combine(
-            Environment.GetFolderPath(Environment.SpecialFolder.UserProfile), ".config", "unity3d", companyName, productName);
-
-        public static string dataPath => AppContext.BaseDirectory;
-
+            Environment.GetFolderPath(Environment.SpecialFolder.UserProfile), ".config", "unity3d", "DefaultCompany", "ElviTra");
 
         public static void Quit()
         {
             Debug.Log("Application.Quit");
             Player.Quit();
         }
-
-        public static void Quit(int exitCode) => Quit();
 
         public static void OpenURL(string url) => Debug.Log($"Application.OpenURL: {url}");
 

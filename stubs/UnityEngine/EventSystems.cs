@@ -25,20 +25,16 @@ namespace UnityEngine.EventSystems
 
     public class PointerEventData
     {
-        public PointerEventData(EventSystem eventSystem)
-        {
-        }
+        public Vector2 position { get; }
 
-        public Vector2 position { get; set; }
+        public Camera pressEventCamera { get; }
 
-        public Camera pressEventCamera { get; set; }
-
-        public RaycastResult pointerCurrentRaycast { get; set; }
+        public RaycastResult pointerCurrentRaycast { get; }
     }
 
     public struct RaycastResult
     {
-        public GameObject gameObject { get; set; }
+        public GameObject gameObject { get; }
 
         public Vector3 worldPosition;
     }

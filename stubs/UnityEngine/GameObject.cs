@@ -53,33 +53,23 @@ namespace UnityEngine
         bool _activeSelf = true;
         internal Scene Scene;
 
-        public GameObject() : this("New Game Object") { }
-
-        public GameObject(string name, params Type[] components)
+        public GameObject(string name)
         {
             this.name = name;
             Scene = SceneManager.GetActiveScene();
             Player.Register(this);
             AddComponent<Transform>();
-            foreach (Type type in components)
-                AddComponent(type);
         }
 
         public Transform transform => ComponentList.Count > 0 ? (Transform)ComponentList[0] : null;
 
         public GameObject gameObject => this;
 
-        public Scene scene => Scene;
-
-        public string tag { get; set; } = "Untagged";
-
-        public int layer { get; set; }
+        public string tag { get; } = "Untagged";
 
         public bool activeSelf => _activeSelf;
 
         public bool activeInHierarchy => _activeSelf && (transform.parent == null || transform.parent.gameObject.activeInHierarchy);
-
-        public bool CompareTag(string value) => tag == value;
 
         public void SetActive(bool value)
         {
@@ -91,11 +81,9 @@ namespace UnityEngine
                 Player.ActivationChanged(this, activeInHierarchy);
         }
 
-        public T AddComponent<T>() where T : Component => (T)AddComponent(typeof(T));
-
-        public Component AddComponent(Type type)
+        public T AddComponent<T>() where T : Component
         {
-            var component = (Component)Activator.CreateInstance(type, true);
+            var component = (T)Activator.CreateInstance(typeof(T), true);
             component.Attach(this);
             ComponentList.Add(component);
             Player.ComponentAdded(component);
@@ -104,29 +92,14 @@ namespace UnityEngine
 
         public T GetComponent<T>() => ComponentList.OfType<T>().FirstOrDefault();
 
-        public Component GetComponent(Type type) => ComponentList.FirstOrDefault(type.IsInstanceOfType);
-
         public T[] GetComponents<T>() => ComponentList.OfType<T>().ToArray();
 
         public T GetComponentInChildren<T>() => GetComponentInChildren<T>(false);
 
         public T GetComponentInChildren<T>(bool includeInactive) => GetComponentsInChildren<T>(includeInactive).FirstOrDefault();
 
-        public T[] GetComponentsInChildren<T>() => GetComponentsInChildren<T>(false);
-
         public T[] GetComponentsInChildren<T>(bool includeInactive) =>
             Hierarchy().Where(go => includeInactive || go.activeInHierarchy).SelectMany(go => go.ComponentList.OfType<T>()).ToArray();
-
-        public T GetComponentInParent<T>()
-        {
-            for (Transform t = transform; t != null; t = t.parent)
-            {
-                T found = t.gameObject.GetComponent<T>();
-                if (found != null)
-                    return found;
-            }
-            return default;
-        }
 
         internal IEnumerable<GameObject> Hierarchy()
         {
@@ -149,18 +122,6 @@ namespace UnityEngine
             if (!received && options == SendMessageOptions.RequireReceiver)
                 Debug.LogError($"SendMessage {methodName} has no receiver!");
         }
-
-        public void BroadcastMessage(string methodName, SendMessageOptions options = SendMessageOptions.RequireReceiver) =>
-            BroadcastMessage(methodName, null, options);
-
-        public void BroadcastMessage(string methodName, object parameter, SendMessageOptions options = SendMessageOptions.RequireReceiver)
-        {
-            foreach (GameObject go in Hierarchy().Where(go => go.activeInHierarchy))
-                go.SendMessage(methodName, parameter, SendMessageOptions.DontRequireReceiver);
-        }
-
-        public static GameObject Find(string name) =>
-            Player.AllGameObjects().FirstOrDefault(go => go.name == name && go.activeInHierarchy);
 
         internal void MoveToScene(Scene target)
         {
@@ -213,37 +174,32 @@ namespace UnityEngine
 
         public Transform transform => _gameObject?.transform;
 
-        public string tag { get => gameObject.tag; set => gameObject.tag = value; }
-
-        public bool CompareTag(string value) => gameObject.CompareTag(value);
-
         public T GetComponent<T>() => gameObject.GetComponent<T>();
-
-        public Component GetComponent(Type type) => gameObject.GetComponent(type);
-
-        public bool TryGetComponent<T>(out T component) => (component = GetComponent<T>()) != null;
-
-        public T[] GetComponents<T>() => gameObject.GetComponents<T>();
 
         public T GetComponentInChildren<T>() => gameObject.GetComponentInChildren<T>();
 
         public T GetComponentInChildren<T>(bool includeInactive) => gameObject.GetComponentInChildren<T>(includeInactive);
 
-        public T[] GetComponentsInChildren<T>() => gameObject.GetComponentsInChildren<T>();
+        public T[] GetComponentsInChildren<T>() => gameObject.GetComponentsInChildren<T>(false);
 
         public T[] GetComponentsInChildren<T>(bool includeInactive) => gameObject.GetComponentsInChildren<T>(includeInactive);
 
-        public T GetComponentInParent<T>() => gameObject.GetComponentInParent<T>();
+        public T GetComponentInParent<T>()
+        {
+            for (Transform t = transform; t != null; t = t.parent)
+            {
+                T found = t.gameObject.GetComponent<T>();
+                if (found != null)
+                    return found;
+            }
+            return default;
+        }
 
-        public void SendMessage(string methodName) => gameObject.SendMessage(methodName);
-
-        public void SendMessage(string methodName, SendMessageOptions options) => gameObject.SendMessage(methodName, options);
-
-        public void SendMessage(string methodName, object value, SendMessageOptions options = SendMessageOptions.RequireReceiver) =>
-            gameObject.SendMessage(methodName, value, options);
-
-        public void BroadcastMessage(string methodName, SendMessageOptions options = SendMessageOptions.RequireReceiver) =>
-            gameObject.BroadcastMessage(methodName, options);
+        public void BroadcastMessage(string methodName, SendMessageOptions options = SendMessageOptions.RequireReceiver)
+        {
+            foreach (GameObject go in gameObject.Hierarchy().Where(go => go.activeInHierarchy))
+                go.SendMessage(methodName, null, SendMessageOptions.DontRequireReceiver);
+        }
 
         internal override void OnDestroyed()
         {
@@ -279,30 +235,10 @@ namespace UnityEngine
     {
         internal bool Awoken, Started, Enabled;
 
-        public bool useGUILayout { get; set; } = true;
-
         public Coroutine StartCoroutine(IEnumerator routine) => Player.StartCoroutine(this, routine);
-
-        public Coroutine StartCoroutine(string methodName) =>
-            StartCoroutine((IEnumerator)Messages.Find(GetType(), methodName).Invoke(this, null));
 
         public void StopCoroutine(Coroutine routine) => Player.StopCoroutine(this, routine);
 
-        public void StopCoroutine(IEnumerator routine) => Player.StopCoroutine(this, routine);
-
         public void StopAllCoroutines() => Player.StopAllCoroutines(this);
-
-        public void Invoke(string methodName, float time) =>
-            StartCoroutine(Delayed(methodName, time));
-
-        public void CancelInvoke() => Player.StopAllCoroutines(this);
-
-        IEnumerator Delayed(string methodName, float time)
-        {
-            yield return new WaitForSeconds(time);
-            Messages.Send(this, methodName);
-        }
-
-        public static void print(object message) => Debug.Log(message);
     }
 }

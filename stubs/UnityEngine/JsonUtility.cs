@@ -14,25 +14,19 @@ using System.Text.Json.Nodes;
 
 namespace UnityEngine
 {
-    [AttributeUsage(AttributeTargets.Field)]
     public sealed class SerializeField : Attribute { }
 
     public static class JsonUtility
     {
-        public static string ToJson(object obj) => ToJson(obj, false);
+        public static string ToJson(object obj) => obj == null ? "" : Write(obj, obj.GetType()).ToJsonString();
 
-        public static string ToJson(object obj, bool prettyPrint) =>
-            obj == null ? "" : Write(obj, obj.GetType()).ToJsonString(new JsonSerializerOptions { WriteIndented = prettyPrint });
-
-        public static T FromJson<T>(string json) => (T)FromJson(json, typeof(T));
-
-        public static object FromJson(string json, Type type)
+        public static T FromJson<T>(string json)
         {
             if (string.IsNullOrEmpty(json))
-                return null;
-            object target = Activator.CreateInstance(type, true);
+                return default;
+            object target = Activator.CreateInstance(typeof(T), true);
             Fill(JsonNode.Parse(json)?.AsObject(), target);
-            return target;
+            return (T)target;
         }
 
         public static void FromJsonOverwrite(string json, object objectToOverwrite) =>
@@ -150,34 +144,15 @@ namespace UnityEngine
 
         public static bool HasKey(string key) => Values.ContainsKey(key);
 
-        public static string GetString(string key, string defaultValue = "") => Values.TryGetValue(key, out string v) ? v : defaultValue;
-
-        public static int GetInt(string key, int defaultValue = 0) =>
-            Values.TryGetValue(key, out string v) && int.TryParse(v, out int i) ? i : defaultValue;
-
-        public static float GetFloat(string key, float defaultValue = 0f) =>
-            Values.TryGetValue(key, out string v) && float.TryParse(v, NumberStyles.Float, CultureInfo.InvariantCulture, out float f) ? f : defaultValue;
+        public static string GetString(string key) => Values.TryGetValue(key, out string v) ? v : "";
 
         public static void SetString(string key, string value) => Set(key, value);
 
         public static void SetInt(string key, int value) => Set(key, value.ToString(CultureInfo.InvariantCulture));
 
-        public static void SetFloat(string key, float value) => Set(key, value.ToString(CultureInfo.InvariantCulture));
-
-        public static void DeleteKey(string key)
-        {
-            Values.Remove(key);
-            Save();
-        }
-
         static void Set(string key, string value)
         {
             Values[key] = value;
-            Save();
-        }
-
-        public static void Save()
-        {
             Directory.CreateDirectory(Application.persistentDataPath);
             File.WriteAllText(FilePath, JsonSerializer.Serialize(Values));
         }

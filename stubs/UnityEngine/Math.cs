@@ -3,7 +3,6 @@ using System;
 
 namespace UnityEngine
 {
-    [Serializable]
     public partial struct Vector2
     {
         public float x, y;
@@ -15,7 +14,6 @@ namespace UnityEngine
         }
     }
 
-    [Serializable]
     public partial struct Vector3
     {
         public float x, y, z;
@@ -35,11 +33,8 @@ namespace UnityEngine
 
         public static Vector3 operator +(Vector3 a, Vector3 b) => new Vector3(a.x + b.x, a.y + b.y, a.z + b.z);
         public static Vector3 operator -(Vector3 a, Vector3 b) => new Vector3(a.x - b.x, a.y - b.y, a.z - b.z);
-
-        public static Vector3 Scale(Vector3 a, Vector3 b) => new Vector3(a.x * b.x, a.y * b.y, a.z * b.z);
     }
 
-    [Serializable]
     public partial struct Quaternion
     {
         public float x, y, z, w;
@@ -102,7 +97,6 @@ namespace UnityEngine
         }
     }
 
-    [Serializable]
     public partial struct Color
     {
         public float r, g, b, a;
@@ -116,15 +110,12 @@ namespace UnityEngine
         }
     }
 
-    [Serializable]
     public partial struct Rect
     {
-        public float x, y, width, height;
+        public float width, height;
 
         public Rect(float x, float y, float width, float height)
         {
-            this.x = x;
-            this.y = y;
             this.width = width;
             this.height = height;
         }

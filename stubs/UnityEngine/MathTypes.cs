@@ -112,15 +112,9 @@ namespace UnityEngine
         public Vector2 size => new Vector2(width, height);
     }
 
-    [Serializable]
     public struct Color32
     {
-        public byte r, g, b, a;
-
-        static byte ToByte(float f) => (byte)MathF.Round(Mathf.Clamp01(f) * 255f);
-
-        public static implicit operator Color32(Color c) =>
-            new Color32 { r = ToByte(c.r), g = ToByte(c.g), b = ToByte(c.b), a = ToByte(c.a) };
+        public static implicit operator Color32(Color c) => new Color32();
     }
 
     public static class Mathf
@@ -274,7 +268,7 @@ namespace UnityEngine
 
     public struct Matrix4x4
     {
-        public float m00, m01, m02, m03, m10, m11, m12, m13, m20, m21, m22, m23, m30, m31, m32, m33;
+        public float m00, m01, m02, m03, m10, m11, m12, m13, m20, m21, m22, m23;
 
         /// <summary>Translation, rotation and scale: a point is scaled, then rotated, then moved.</summary>
         public static Matrix4x4 TRS(Vector3 pos, Quaternion q, Vector3 s)
@@ -285,7 +279,6 @@ namespace UnityEngine
                 m00 = ax.x, m01 = ay.x, m02 = az.x, m03 = pos.x,
                 m10 = ax.y, m11 = ay.y, m12 = az.y, m13 = pos.y,
                 m20 = ax.z, m21 = ay.z, m22 = az.z, m23 = pos.z,
-                m33 = 1f,
             };
         }
 
@@ -295,9 +288,8 @@ namespace UnityEngine
             m20 * p.x + m21 * p.y + m22 * p.z + m23);
     }
 
-    public enum WrapMode { Default = 0, ClampForever = 8 }
+    public enum WrapMode { ClampForever = 8 }
 
-    [Serializable]
     public struct Keyframe
     {
         public float time;
@@ -319,10 +311,8 @@ namespace UnityEngine
         }
     }
 
-    [Serializable]
     public class AnimationCurve
     {
-        [SerializeField]
         Keyframe[] m_Curve = Array.Empty<Keyframe>();
 
         public AnimationCurve()

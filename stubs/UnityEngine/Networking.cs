@@ -7,7 +7,7 @@ using System.Threading.Tasks;
 
 namespace UnityEngine.Networking
 {
-    public class DownloadHandler : IDisposable
+    public class DownloadHandler
     {
         public byte[] data { get; internal set; }
 
@@ -18,13 +18,9 @@ namespace UnityEngine.Networking
 
     public sealed class DownloadHandlerBuffer : DownloadHandler { }
 
-    public class UploadHandler : IDisposable
+    public class UploadHandler
     {
         public byte[] data { get; protected set; }
-
-        public string contentType { get; set; }
-
-        public void Dispose() { }
     }
 
     public sealed class UploadHandlerRaw : UploadHandler
@@ -32,20 +28,15 @@ namespace UnityEngine.Networking
         public UploadHandlerRaw(byte[] data) => this.data = data;
     }
 
-    public class UnityWebRequestAsyncOperation : AsyncOperation
-    {
-        public UnityWebRequest webRequest { get; internal set; }
-    }
+    public class UnityWebRequestAsyncOperation : AsyncOperation { }
 
     public class UnityWebRequest : IDisposable
     {
-        public enum Result { InProgress, Success, ConnectionError, ProtocolError, DataProcessingError }
+        public enum Result { InProgress, Success, ConnectionError, ProtocolError }
 
         static readonly HttpClient Client = new HttpClient { Timeout = TimeSpan.FromSeconds(30) };
         readonly System.Collections.Generic.Dictionary<string, string> _headers = new System.Collections.Generic.Dictionary<string, string>();
         Task _task;
-
-        public UnityWebRequest() { }
 
         public UnityWebRequest(string url) : this(url, "GET") { }
 
@@ -61,29 +52,23 @@ namespace UnityEngine.Networking
             this.uploadHandler = uploadHandler;
         }
 
-        public string url { get; set; }
+        public string url { get; }
 
-        public string method { get; set; }
+        public string method { get; }
 
         public DownloadHandler downloadHandler { get; set; }
 
-        public UploadHandler uploadHandler { get; set; }
+        public UploadHandler uploadHandler { get; }
 
         public Result result { get; private set; } = Result.InProgress;
 
         public string error { get; private set; }
 
-        public long responseCode { get; private set; }
-
-        public bool isDone => _task != null && _task.IsCompleted;
-
-        public float downloadProgress => isDone ? 1f : 0f;
-
         public void SetRequestHeader(string name, string value) => _headers[name] = value;
 
         public UnityWebRequestAsyncOperation SendWebRequest()
         {
-            var operation = new UnityWebRequestAsyncOperation { webRequest = this };
+            var operation = new UnityWebRequestAsyncOperation();
             _task = Send();
             Player.StartCoroutine(AssetBundle.Loader.Instance, Wait(operation));
             return operation;
@@ -104,7 +89,7 @@ namespace UnityEngine.Networking
                 if (uploadHandler != null)
                 {
                     message.Content = new ByteArrayContent(uploadHandler.data ?? new byte[0]);
-                    message.Content.Headers.TryAddWithoutValidation("Content-Type", uploadHandler.contentType ?? "application/octet-stream");
+                    message.Content.Headers.TryAddWithoutValidation("Content-Type", "application/octet-stream");
                 }
                 foreach (var header in _headers)
                 {
@@ -117,7 +102,6 @@ namespace UnityEngine.Networking
                         message.Headers.TryAddWithoutValidation(header.Key, header.Value);
                 }
                 using HttpResponseMessage response = await Client.SendAsync(message).ConfigureAwait(false);
-                responseCode = (long)response.StatusCode;
                 byte[] body = await response.Content.ReadAsByteArrayAsync().ConfigureAwait(false);
                 if (downloadHandler != null)
                     downloadHandler.data = body;
@@ -126,7 +110,7 @@ namespace UnityEngine.Networking
                 else
                 {
                     result = Result.ProtocolError;
-                    error = $"HTTP/1.1 {responseCode} {response.ReasonPhrase}";
+                    error = $"HTTP/1.1 {(int)response.StatusCode} {response.ReasonPhrase}";
                 }
             }
             catch (Exception e) when (e is HttpRequestException || e is TaskCanceledException || e is UriFormatException || e is InvalidOperationException)

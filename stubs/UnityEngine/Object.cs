@@ -35,18 +35,10 @@ namespace UnityEngine
 
         public static implicit operator bool(Object o) => IsAlive(o);
 
-        public static void Destroy(Object obj) => Destroy(obj, 0f);
-
-        public static void Destroy(Object obj, float t)
+        public static void Destroy(Object obj)
         {
             if (IsAlive(obj))
-                Player.ScheduleDestroy(obj, t);
-        }
-
-        public static void DestroyImmediate(Object obj)
-        {
-            if (IsAlive(obj))
-                Player.DestroyNow(obj);
+                Player.ScheduleDestroy(obj);
         }
 
         public static void DontDestroyOnLoad(Object target)
@@ -102,14 +94,12 @@ namespace UnityEngine
 
         internal Object CopyObject() => (Object)MemberwiseClone();
 
-        public static Object FindObjectOfType(Type type) => FindObjectsOfType(type).FirstOrDefault();
+        public static Object FindObjectOfType(Type type) => Find(type, false).FirstOrDefault();
 
         public static T FindObjectOfType<T>() where T : Object => FindObjectsOfType<T>().FirstOrDefault();
 
         public static T FindObjectOfType<T>(bool includeInactive) where T : Object =>
             Find(typeof(T), includeInactive).OfType<T>().FirstOrDefault();
-
-        public static Object[] FindObjectsOfType(Type type) => Find(type, false).ToArray();
 
         public static T[] FindObjectsOfType<T>() where T : Object => Find(typeof(T), false).OfType<T>().ToArray();
 
@@ -131,8 +121,6 @@ namespace UnityEngine
     /// <summary>A data asset; `ScriptableObject.CreateInstance` makes one and runs its Awake and OnEnable.</summary>
     public class ScriptableObject : Object
     {
-        public static T CreateInstance<T>() where T : ScriptableObject => (T)CreateInstance(typeof(T));
-
         public static ScriptableObject CreateInstance(Type type)
         {
             var instance = (ScriptableObject)Activator.CreateInstance(type, true);

@@ -2,7 +2,7 @@
 // (plain: nothing is simulated, so no force moves a body and no trigger message is sent).
 namespace UnityEngine
 {
-    public enum ForceMode { Force = 0, Acceleration = 5, Impulse = 1, VelocityChange = 2 }
+    public enum ForceMode { Impulse = 1 }
 
     public class Collider : Component
     {

@@ -1,40 +1,30 @@
 // Stand-in for Unity's Playables (UnityEngine.Playables): the director, assets, graphs and
-// behaviours that timeline tracks build on. Plain: a director holds its asset, time, state and
-// bindings; its time moves only when set, and nothing is evaluated.
+// behaviours that timeline tracks build on. Plain: a director holds its asset and time; its time
+// moves only when set, and nothing is played, evaluated or bound.
 using System;
 using System.Collections.Generic;
 
 namespace UnityEngine.Playables
 {
-    public enum PlayState { Paused, Playing }
-
-    public enum DirectorWrapMode { Hold, Loop, None }
+    public enum DirectorWrapMode { Hold }
 
     public sealed class PlayableDirector : Behaviour
     {
-        readonly Dictionary<Object, Object> _bindings = new Dictionary<Object, Object>();
-
         public PlayableAsset playableAsset { get; set; }
 
         public double time { get; set; }
 
         public double duration => playableAsset == null ? 0 : playableAsset.duration;
 
-        public PlayState state { get; private set; }
-
         public DirectorWrapMode extrapolationMode { get; set; } = DirectorWrapMode.Hold;
 
         public bool playOnAwake { get; set; } = true;
 
-        public void Play() => state = PlayState.Playing;
+        public void Play() { }
 
-        public void Pause() => state = PlayState.Paused;
+        public void Pause() { }
 
-        public void Stop()
-        {
-            state = PlayState.Paused;
-            time = 0;
-        }
+        public void Stop() => time = 0;
 
         public void Evaluate()
         {
@@ -44,9 +34,7 @@ namespace UnityEngine.Playables
         {
         }
 
-        public void SetGenericBinding(Object key, Object value) => _bindings[key] = value;
-
-        public Object GetGenericBinding(Object key) => _bindings.TryGetValue(key, out Object value) ? value : null;
+        public void SetGenericBinding(Object key, Object value) { }
     }
 
     public abstract class PlayableAsset : ScriptableObject
@@ -95,8 +83,8 @@ namespace UnityEngine.Playables
             new ScriptPlayable<T>(graph, new T(), inputCount);
 
         /// <summary>The behaviour is a copy of the template, as in Unity.</summary>
-        public static ScriptPlayable<T> Create(PlayableGraph graph, T template, int inputCount = 0) =>
-            new ScriptPlayable<T>(graph, template == null ? new T() : (T)template.Clone(), inputCount);
+        public static ScriptPlayable<T> Create(PlayableGraph graph, T template) =>
+            new ScriptPlayable<T>(graph, template == null ? new T() : (T)template.Clone(), 0);
 
         public T GetBehaviour() => _behaviour;
     }

@@ -10,17 +10,7 @@ using UnityEngine.SceneManagement;
 
 namespace UnityEngine
 {
-    public enum RuntimeInitializeLoadType { AfterSceneLoad, BeforeSceneLoad }
-
-    [AttributeUsage(AttributeTargets.Method)]
-    public sealed class RuntimeInitializeOnLoadMethodAttribute : Attribute
-    {
-        public RuntimeInitializeOnLoadMethodAttribute() { }
-
-        public RuntimeInitializeOnLoadMethodAttribute(RuntimeInitializeLoadType loadType) => this.loadType = loadType;
-
-        public RuntimeInitializeLoadType loadType { get; } = RuntimeInitializeLoadType.AfterSceneLoad;
-    }
+    public sealed class RuntimeInitializeOnLoadMethodAttribute : Attribute { }
 
     /// <summary>The engine's player loop; a host program or a test boots it and steps frames.</summary>
     public static class Player
@@ -50,15 +40,10 @@ namespace UnityEngine
                 }
             }
             IsRunning = true;
-            MethodInfo[] methods = scripts.SelectMany(a => a.GetTypes())
-                .SelectMany(t => t.GetMethods(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic))
-                .Where(m => m.GetCustomAttribute<RuntimeInitializeOnLoadMethodAttribute>() != null)
-                .OrderBy(m => m.GetCustomAttribute<RuntimeInitializeOnLoadMethodAttribute>().loadType == RuntimeInitializeLoadType.AfterSceneLoad)
-                .ToArray();
-            foreach (MethodInfo m in methods.Where(m => m.GetCustomAttribute<RuntimeInitializeOnLoadMethodAttribute>().loadType == RuntimeInitializeLoadType.BeforeSceneLoad))
-                m.Invoke(null, null);
             SceneManager.LoadBootScene(bootScene);
-            foreach (MethodInfo m in methods.Where(m => m.GetCustomAttribute<RuntimeInitializeOnLoadMethodAttribute>().loadType == RuntimeInitializeLoadType.AfterSceneLoad))
+            foreach (MethodInfo m in scripts.SelectMany(a => a.GetTypes())
+                .SelectMany(t => t.GetMethods(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic))
+                .Where(m => m.GetCustomAttribute<RuntimeInitializeOnLoadMethodAttribute>() != null))
                 m.Invoke(null, null);
         }
 
@@ -110,20 +95,6 @@ namespace UnityEngine
                 Doomed.Remove(doomed);
                 DestroyNow(doomed.target);
             }
-        }
-
-        /// <summary>Clears every object, scene, routine and the clock, for a fresh boot in the same process.</summary>
-        public static void Reset()
-        {
-            foreach (GameObject go in Objects.ToList())
-                DestroyNow(go);
-            Objects.Clear();
-            Behaviours.Clear();
-            Routines.Clear();
-            Doomed.Clear();
-            SceneManager.Reset();
-            Time.Reset();
-            IsRunning = false;
         }
 
         internal static IEnumerable<GameObject> AllGameObjects() => Objects.Where(go => !go._destroyed).ToList();
@@ -186,7 +157,7 @@ namespace UnityEngine
                 Sleep(b);
         }
 
-        internal static void ScheduleDestroy(Object target, float delay) => Doomed.Add((target, Time.time + delay));
+        internal static void ScheduleDestroy(Object target) => Doomed.Add((target, Time.time));
 
         internal static void DestroyNow(Object target)
         {
@@ -247,12 +218,6 @@ namespace UnityEngine
                 routine.Stop();
         }
 
-        internal static void StopCoroutine(MonoBehaviour owner, IEnumerator routine)
-        {
-            foreach (Coroutine c in Routines.Where(c => c.Owner == owner && c.Root == routine).ToList())
-                c.Stop();
-        }
-
         internal static void StopAllCoroutines(MonoBehaviour owner)
         {
             foreach (Coroutine c in Routines.Where(c => c.Owner == owner).ToList())
@@ -281,13 +246,11 @@ namespace UnityEngine
         readonly Stack<IEnumerator> _stack = new Stack<IEnumerator>();
         object _waitingOn;
         internal readonly MonoBehaviour Owner;
-        internal readonly IEnumerator Root;
         internal bool Done { get; private set; }
 
         internal Coroutine(MonoBehaviour owner, IEnumerator routine)
         {
             Owner = owner;
-            Root = routine;
             _stack.Push(routine);
         }
 
@@ -374,18 +337,7 @@ namespace UnityEngine
 
         public WaitForSecondsRealtime(float time) => waitTime = time;
 
-        public float waitTime { get; set; }
-    }
-
-    public class WaitForEndOfFrame : YieldInstruction { }
-
-    public sealed class WaitUntil : CustomYieldInstruction
-    {
-        readonly Func<bool> _predicate;
-
-        public WaitUntil(Func<bool> predicate) => _predicate = predicate;
-
-        public override bool keepWaiting => !_predicate();
+        public float waitTime { get; }
     }
 
     public sealed class WaitWhile : CustomYieldInstruction
@@ -405,10 +357,6 @@ namespace UnityEngine
         public bool isDone { get; private set; }
 
         public virtual float progress => isDone ? 1f : 0f;
-
-        public bool allowSceneActivation { get; set; } = true;
-
-        public int priority { get; set; }
 
         public event Action<AsyncOperation> completed
         {
@@ -439,10 +387,7 @@ namespace UnityEngine
         public static float unscaledDeltaTime { get; private set; }
         public static float timeScale { get; set; } = 1f;
         public static float realtimeSinceStartup => unscaledTime;
-        public static float timeSinceLevelLoad => time - SceneManager.LevelLoadTime;
         public static int frameCount { get; private set; }
-        public static float fixedDeltaTime { get; set; } = 0.02f;
-        public static float smoothDeltaTime => deltaTime;
 
         internal static void Advance(float frameTime)
         {
@@ -451,13 +396,6 @@ namespace UnityEngine
             deltaTime = frameTime * timeScale;
             unscaledTime += unscaledDeltaTime;
             time += deltaTime;
-        }
-
-        internal static void Reset()
-        {
-            time = unscaledTime = deltaTime = unscaledDeltaTime = 0f;
-            frameCount = 0;
-            timeScale = 1f;
         }
     }
 }

@@ -17,14 +17,13 @@ namespace UnityEngine
 
     public class Mesh : Object
     {
-        public Bounds bounds { get; set; }
+        public Bounds bounds { get; }
     }
 
     public class Material : Object
     {
         // Immutable, so a copy made by Instantiate does not share its values with the original.
         ImmutableDictionary<string, Color> _colors = ImmutableDictionary<string, Color>.Empty;
-        ImmutableDictionary<string, Texture> _textures = ImmutableDictionary<string, Texture>.Empty;
 
         internal Material() { }
 
@@ -32,7 +31,6 @@ namespace UnityEngine
         {
             name = source.name;
             _colors = source._colors;
-            _textures = source._textures;
         }
 
         public Color color
@@ -41,20 +39,16 @@ namespace UnityEngine
             set => SetColor("_Color", value);
         }
 
-        public Texture mainTexture
-        {
-            get => _textures.TryGetValue("_MainTex", out Texture texture) ? texture : null;
-            set => SetTexture("_MainTex", value);
-        }
+        public Texture mainTexture { set { } }
 
         public Color GetColor(string name) => _colors.TryGetValue(name, out Color color) ? color : default;
 
         public void SetColor(string name, Color value) => _colors = _colors.SetItem(name, value);
 
-        // No shader reads it here.
+        // No shader reads these here.
         public void SetInt(string name, int value) { }
 
-        public void SetTexture(string name, Texture value) => _textures = _textures.SetItem(name, value);
+        public void SetTexture(string name, Texture value) { }
     }
 
     public class Renderer : Component
@@ -67,7 +61,6 @@ namespace UnityEngine
 
         public Material sharedMaterial
         {
-            get => _materials.FirstOrDefault();
             set
             {
                 _materials = new[] { value };
@@ -141,9 +134,9 @@ namespace UnityEngine
     public class Camera : Behaviour
     {
         /// <summary>The first enabled camera tagged "MainCamera".</summary>
-        public static Camera main => FindObjectsOfType<Camera>().FirstOrDefault(c => c.CompareTag("MainCamera"));
+        public static Camera main => FindObjectsOfType<Camera>().FirstOrDefault(c => c.gameObject.tag == "MainCamera");
 
-        public float aspect { get; set; } = (float)Screen.width / Screen.height;
+        public float aspect { get; } = (float)Screen.width / Screen.height;
 
         public RenderTexture targetTexture { get; set; }
 

@@ -1,10 +1,8 @@
 // Stand-in for the Unity engine's small static services: Input, Screen, the immediate-mode GUI and its
 // Event, RenderSettings, Gizmos and Hash128 (plain: nothing is pressed, drawn or rendered; values are stored).
-using System;
-
 namespace UnityEngine
 {
-    public enum KeyCode { None = 0, D = 100, E = 101 }
+    public enum KeyCode { D = 100, E = 101 }
 
     /// <summary>No keyboard or mouse here: no key goes down and the pointer stays at the origin.</summary>
     public static class Input
@@ -31,23 +29,20 @@ namespace UnityEngine
 
     public enum EventType { KeyDown = 4, Layout = 8, Used = 12 }
 
-    [Flags]
-    public enum EventModifiers { None = 0, Shift = 1, Control = 2, Alt = 4 }
+    public enum EventModifiers { Shift = 1, Control = 2, Alt = 4 }
 
     /// <summary>The GUI event being handled; with no input here it is always a layout event.</summary>
     public sealed class Event
     {
-        public static Event current { get; set; } = new Event();
+        public static Event current { get; } = new Event();
 
-        public EventType type { get; set; } = EventType.Layout;
+        public EventType rawType { get; private set; } = EventType.Layout;
 
-        public EventType rawType => type;
+        public EventModifiers modifiers { get; }
 
-        public EventModifiers modifiers { get; set; }
+        public KeyCode keyCode { get; }
 
-        public KeyCode keyCode { get; set; }
-
-        public void Use() => type = EventType.Used;
+        public void Use() => rawType = EventType.Used;
     }
 
     public class GUIStyleState
@@ -57,7 +52,7 @@ namespace UnityEngine
 
     public class GUIStyle
     {
-        public GUIStyleState normal { get; set; } = new GUIStyleState();
+        public GUIStyleState normal { get; } = new GUIStyleState();
     }
 
     public static class GUI
@@ -91,27 +86,9 @@ namespace UnityEngine
         public static Material skybox { get; set; }
     }
 
-    /// <summary>A 128-bit hash, written as 32 hex digits.</summary>
+    /// <summary>A 128-bit hash, written as 32 hex digits; none is computed here, so it is always zero.</summary>
     public struct Hash128
     {
-        readonly uint _u0, _u1, _u2, _u3;
-
-        public Hash128(uint u32_0, uint u32_1, uint u32_2, uint u32_3)
-        {
-            _u0 = u32_0;
-            _u1 = u32_1;
-            _u2 = u32_2;
-            _u3 = u32_3;
-        }
-
-        public override string ToString()
-        {
-            var bytes = new byte[16];
-            BitConverter.TryWriteBytes(new Span<byte>(bytes, 0, 4), _u0);
-            BitConverter.TryWriteBytes(new Span<byte>(bytes, 4, 4), _u1);
-            BitConverter.TryWriteBytes(new Span<byte>(bytes, 8, 4), _u2);
-            BitConverter.TryWriteBytes(new Span<byte>(bytes, 12, 4), _u3);
-            return Convert.ToHexString(bytes).ToLowerInvariant();
-        }
+        public override string ToString() => new string('0', 32);
     }
 }

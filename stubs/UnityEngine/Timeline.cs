@@ -12,7 +12,7 @@ namespace UnityEngine.Timeline
     {
         public class EditorSettings
         {
-            public double frameRate { get; set; } = 60;
+            public double frameRate { get; } = 60;
         }
 
         internal readonly List<TrackAsset> Tracks = new List<TrackAsset>();
@@ -52,19 +52,17 @@ namespace UnityEngine.Timeline
 
     public class TimelineClip
     {
-        public double start { get; set; }
+        public double start { get; }
 
-        public double duration { get; set; }
+        public double duration { get; }
 
         public double end => start + duration;
 
-        public Object asset { get; set; }
+        public Object asset { get; }
     }
 
-    [Flags]
     public enum ClipCaps
     {
-        None = 0,
         Blending = 1 << 4
     }
 
@@ -77,7 +75,6 @@ namespace UnityEngine.Timeline
     {
     }
 
-    [AttributeUsage(AttributeTargets.Class)]
     public class TrackColorAttribute : Attribute
     {
         public TrackColorAttribute(float r, float g, float b)
@@ -85,7 +82,6 @@ namespace UnityEngine.Timeline
         }
     }
 
-    [AttributeUsage(AttributeTargets.Class, AllowMultiple = true)]
     public class TrackClipTypeAttribute : Attribute
     {
         public TrackClipTypeAttribute(Type clipClass)
@@ -93,7 +89,6 @@ namespace UnityEngine.Timeline
         }
     }
 
-    [AttributeUsage(AttributeTargets.Class)]
     public class TrackBindingTypeAttribute : Attribute
     {
         public TrackBindingTypeAttribute(Type type) => this.type = type;

@@ -6,7 +6,7 @@ using System.Linq;
 
 namespace UnityEngine
 {
-    public class Transform : Component, IEnumerable
+    public class Transform : Component
     {
         Transform _parent;
         internal readonly List<Transform> Children = new List<Transform>();
@@ -43,27 +43,13 @@ namespace UnityEngine
             set => localRotation = _parent == null ? value : Quaternion.Inverse(_parent.rotation) * value;
         }
 
-        public Vector3 eulerAngles
-        {
-            get => rotation.eulerAngles;
-            set => rotation = Quaternion.Euler(value);
-        }
-
-        public Vector3 localEulerAngles
-        {
-            get => localRotation.eulerAngles;
-            set => localRotation = Quaternion.Euler(value);
-        }
-
-        public Vector3 lossyScale => _parent == null ? localScale : Vector3.Scale(_parent.lossyScale, localScale);
+        public Vector3 localEulerAngles => localRotation.eulerAngles;
 
         public Vector3 up
         {
             get => rotation * Vector3.up;
             set => rotation = Quaternion.FromToRotation(Vector3.up, value);
         }
-
-        public Vector3 right => rotation * Vector3.right;
 
         public Vector3 forward => rotation * Vector3.forward;
 
@@ -100,11 +86,7 @@ namespace UnityEngine
 
         public void Translate(Vector3 translation) => position += translation;
 
-        public void Translate(float x, float y, float z) => Translate(new Vector3(x, y, z));
-
         public void Rotate(Vector3 eulers) => localRotation *= Quaternion.Euler(eulers);
-
-        public void Rotate(float x, float y, float z) => Rotate(new Vector3(x, y, z));
 
         public Transform Find(string path)
         {
@@ -116,16 +98,6 @@ namespace UnityEngine
                     return null;
             }
             return current;
-        }
-
-        public int GetSiblingIndex() => _parent == null ? 0 : _parent.Children.IndexOf(this);
-
-        public void SetAsLastSibling()
-        {
-            if (_parent == null)
-                return;
-            _parent.Children.Remove(this);
-            _parent.Children.Add(this);
         }
 
         internal override void OnDestroyed()

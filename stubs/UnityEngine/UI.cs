@@ -6,7 +6,7 @@ namespace UnityEngine
 {
     public class RectTransform : Transform
     {
-        public enum Axis { Horizontal, Vertical }
+        public enum Axis { Horizontal }
 
         Vector2 _size;
 
@@ -18,13 +18,7 @@ namespace UnityEngine
 
         public Rect rect => new Rect(0, 0, _size.x, _size.y);
 
-        public void SetSizeWithCurrentAnchors(Axis axis, float size)
-        {
-            if (axis == Axis.Horizontal)
-                _size.x = size;
-            else
-                _size.y = size;
-        }
+        public void SetSizeWithCurrentAnchors(Axis axis, float size) => _size.x = size;
     }
 
     public struct TextGenerationSettings
