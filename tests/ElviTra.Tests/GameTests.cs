@@ -57,6 +57,19 @@ namespace ElviTra.Tests
             Assert.True(RunUntil(() => loaded));
             MessageSystem.RemoveListener(onLoaded);
         }
+
+        public static List<T> Draw<T>(Func<T> getExercise, int rounds) => Enumerable.Range(0, rounds).Select(i => getExercise()).ToList();
+
+        /// <summary>Asked as the hub asks: for the theme chosen in the settings.</summary>
+        public static void AssertContentForThemes(IGameExerciseProvider provider)
+        {
+            foreach (int theme in new[] { 1, 2, 4 })
+            {
+                ElviTraSettings.Theme = theme;
+                Assert.Equal(theme != 4, provider.HasContentForTheme(theme));
+            }
+            ElviTraSettings.Theme = 1;
+        }
     }
 
     public class GameTests

@@ -26,7 +26,7 @@ namespace ElviTra.Tests
             Assert.All(words, w => Assert.Contains(w.Question, theme));
             Assert.All(words, w => Assert.Equal(w.Question, w.Audio.name));
             Assert.All(words.Skip(1).Zip(words), pair => Assert.NotEqual(pair.Second.Question, pair.First.Question));
-            AssertContentForThemes(provider);
+            Game.AssertContentForThemes(provider);
         }
 
         [Fact]
@@ -35,7 +35,7 @@ namespace ElviTra.Tests
             var provider = (BicycleRaceProvider)ProviderLocator.Get(GameNames.BicycleRace);
             Game.LoadContent(provider, 1);
 
-            var exercises = Draw(provider.GetExercise, 10);
+            var exercises = Game.Draw(provider.GetExercise, 10);
 
             Assert.All(exercises, e => Assert.NotEqual(Enumerable.Range(0, e.Answers.Count), e.Answers.Select(a => a.Index)));
             Assert.Equal(new[]
@@ -46,7 +46,7 @@ namespace ElviTra.Tests
                 "Leg de letters van vis.: v i s",
                 "Maak de zin.: ik zie een kat"
             }, exercises.Select(e => e.SubjectText + ": " + string.Join(" ", e.Answers.OrderBy(a => a.Index).Select(a => a.HasImage ? a.Image.name : a.Text))).Distinct().OrderBy(s => s, StringComparer.Ordinal));
-            AssertContentForThemes(provider);
+            Game.AssertContentForThemes(provider);
         }
 
         [Fact]
@@ -63,7 +63,7 @@ namespace ElviTra.Tests
                 ["maan"] = new[] { "roos1", "kat1", "vis1" },
                 ["roos"] = new[] { "kat1", "vis1", "boom1" }
             };
-            var exercises = Draw(provider.GetExercise, 20);
+            var exercises = Game.Draw(provider.GetExercise, 20);
 
             Assert.Equal(wrong.Keys.OrderBy(w => w), exercises.Select(e => e.Question.Value).Distinct().OrderBy(w => w));
             Assert.All(exercises, e =>
@@ -74,7 +74,7 @@ namespace ElviTra.Tests
                 Assert.Contains(e.Answers, a => a.IsCorrect);
                 Assert.All(e.Answers, a => Assert.Contains(a.Image.name, a.IsCorrect ? new[] { word + "1", word + "2" } : wrong[word]));
             });
-            AssertContentForThemes(provider);
+            Game.AssertContentForThemes(provider);
         }
 
         [Fact]
@@ -83,7 +83,7 @@ namespace ElviTra.Tests
             var provider = (CataokeExerciseProvider)ProviderLocator.Get(GameNames.Cataoke);
             Game.LoadContent(provider, 1);
 
-            var exercises = Draw(provider.GetExercise, 10);
+            var exercises = Game.Draw(provider.GetExercise, 10);
 
             Assert.Equal(new[]
             {
@@ -95,17 +95,7 @@ namespace ElviTra.Tests
             }, exercises.Select(e => $"{e.Question} ({e.Audio.name}) " + (e.AnswersArePartOfText ? e.Text
                 : $"{e.CorrectAnswerCount} right: " + string.Join(" ", e.Answers.Select(a => a.Answer + (a.IsCorrect ? "+" : "-")).OrderBy(a => a, StringComparer.Ordinal))))
                 .Distinct().OrderBy(s => s, StringComparer.Ordinal));
-            AssertContentForThemes(provider);
-        }
-
-        /// <summary>Asks for a game's exercises round after round; enough rounds that every exercise of the theme comes.</summary>
-        static List<T> Draw<T>(Func<T> getExercise, int rounds) => Enumerable.Range(0, rounds).Select(i => getExercise()).ToList();
-
-        static void AssertContentForThemes(IGameExerciseProvider provider)
-        {
-            Assert.True(provider.HasContentForTheme(1));
-            Assert.True(provider.HasContentForTheme(2));
-            Assert.False(provider.HasContentForTheme(4));
+            Game.AssertContentForThemes(provider);
         }
     }
 }

@@ -21,7 +21,7 @@ namespace ElviTra.Tests
 
             var words = new[] { "m/aa/n", "r/aa/m", "v/i/s", "k/i/p", "m/i/s/t" };
             var letters = new[] { "m", "aa", "n", "r", "s", "v", "i", "k", "t", "p" };
-            var exercises = Draw(provider.GetExercise, 5);
+            var exercises = Game.Draw(provider.GetExercise, 5);
 
             Assert.Equal(words.OrderBy(w => w), exercises.Select(e => string.Join("/", e.CorrectLetters)).OrderBy(w => w));
             Assert.All(exercises, e =>
@@ -38,7 +38,7 @@ namespace ElviTra.Tests
             provider.GetExercise();
             Game.LoadContent(provider, 3);
             Assert.Equal("zon", provider.GetExercise().WordToSpell);
-            AssertContentForThemes(provider);
+            Game.AssertContentForThemes(provider);
         }
 
         [Fact]
@@ -69,7 +69,7 @@ namespace ElviTra.Tests
                 ["roos"] = "oo aa",
                 ["raam"] = "aa i"
             };
-            var exercises = Draw(provider.GetExercise, 2 * KittenRescueController.NbExercises);
+            var exercises = Game.Draw(provider.GetExercise, 2 * KittenRescueController.NbExercises);
 
             Assert.Equal(categories.Keys.OrderBy(q => q), exercises.Select(e => e.Question.Value).Distinct().OrderBy(q => q));
             Assert.All(exercises, e =>
@@ -82,7 +82,7 @@ namespace ElviTra.Tests
                 Assert.Equal("c_" + e.WrongAnswer.Value, e.WrongAnswer.Audio.name);
             });
             Assert.All(exercises.Skip(1).Zip(exercises), pair => Assert.NotSame(pair.Second, pair.First));
-            AssertContentForThemes(provider);
+            Game.AssertContentForThemes(provider);
         }
 
         /// <summary>A game's ten cards for theme 1: one shuffled pass over the theme's cards (the letters skip the first), never one twice in a row.</summary>
@@ -90,25 +90,12 @@ namespace ElviTra.Tests
         {
             Game.LoadContent(provider, 1);
 
-            var cards = Draw(() => provider.GetExercise().Exercise, 10);
+            var cards = Game.Draw(() => provider.GetExercise().Exercise, 10);
 
             Assert.All(cards, c => Assert.Contains(c, theme));
             Assert.True(cards.Take(9).Distinct().Count() == 9, string.Join(" ", cards));
             Assert.All(cards.Skip(1).Zip(cards), pair => Assert.NotEqual(pair.Second, pair.First));
-            AssertContentForThemes((IGameExerciseProvider)provider);
-        }
-
-        static List<T> Draw<T>(Func<T> getExercise, int rounds) => Enumerable.Range(0, rounds).Select(i => getExercise()).ToList();
-
-        /// <summary>Asked as the hub asks: for the theme chosen in the settings.</summary>
-        static void AssertContentForThemes(IGameExerciseProvider provider)
-        {
-            foreach (int theme in new[] { 1, 2, 4 })
-            {
-                ElviTraSettings.Theme = theme;
-                Assert.Equal(theme != 4, provider.HasContentForTheme(theme));
-            }
-            ElviTraSettings.Theme = 1;
+            Game.AssertContentForThemes((IGameExerciseProvider)provider);
         }
     }
 }

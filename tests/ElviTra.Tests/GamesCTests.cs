@@ -27,7 +27,7 @@ namespace ElviTra.Tests
                 ["Welk woord rijmt op vis? vis (vraag_rijm_vis/vis)"] = new[] { "+mis", "-kat", "-boom", "-maan" }
             };
             Func<MoleTunnelExercise, string> question = e => $"{e.Question} {(e.HasImage ? $"[{e.SubjectImage.name}]" : e.SubjectText)} ({e.QuestionAudio.name}/{e.WordAudio.name})";
-            var exercises = Draw(provider.GetExercise, 10);
+            var exercises = Game.Draw(provider.GetExercise, 10);
 
             Assert.Equal(answers.Keys.OrderBy(q => q), exercises.Select(question).Distinct().OrderBy(q => q));
             Assert.All(exercises, e =>
@@ -38,7 +38,7 @@ namespace ElviTra.Tests
                 Assert.Single(gifts, g => g.StartsWith("+"));
                 Assert.Subset(answers[question(e)].ToHashSet(), gifts.ToHashSet());
             });
-            AssertContentForThemes(provider);
+            Game.AssertContentForThemes(provider);
         }
 
         [Fact]
@@ -56,7 +56,7 @@ namespace ElviTra.Tests
                 ["roos"] = new[] { "boos", "rook", "rood" },
                 ["boom"] = new[] { "boon", "room", "bom" }
             };
-            var exercises = Draw(provider.GetExercise, 60);
+            var exercises = Game.Draw(provider.GetExercise, 60);
 
             Assert.Equal(wrong.Keys.OrderBy(w => w), exercises.Select(e => e.Question).Distinct().OrderBy(w => w));
             Assert.All(exercises, e =>
@@ -67,7 +67,7 @@ namespace ElviTra.Tests
                 Assert.Equal(e.CorrectAnswerCount, e.Answers.Count(a => a == e.Question));
                 Assert.All(e.Answers.Where(a => a != e.Question), a => Assert.Contains(a, wrong[e.Question]));
             });
-            AssertContentForThemes(provider);
+            Game.AssertContentForThemes(provider);
         }
 
         [Fact]
@@ -82,17 +82,7 @@ namespace ElviTra.Tests
             var answers = exercise.Answers.Select(a => (a.HasImage ? $"[{a.Image.name}]" : a.Text) + "/" + a.Audio.name).ToList();
             Assert.Equal(theme.Select(a => a + "/" + a.Trim('[', ']')).OrderBy(a => a), answers.OrderBy(a => a));
             Assert.NotEqual(theme, answers.Select(a => a.Split('/')[0]));
-            AssertContentForThemes(provider);
-        }
-
-        /// <summary>Asks for a game's exercises round after round; enough rounds that every exercise of the theme comes.</summary>
-        static List<T> Draw<T>(Func<T> getExercise, int rounds) => Enumerable.Range(0, rounds).Select(i => getExercise()).ToList();
-
-        static void AssertContentForThemes(IGameExerciseProvider provider)
-        {
-            Assert.True(provider.HasContentForTheme(1));
-            Assert.True(provider.HasContentForTheme(2));
-            Assert.False(provider.HasContentForTheme(4));
+            Game.AssertContentForThemes(provider);
         }
     }
 }

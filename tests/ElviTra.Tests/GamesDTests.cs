@@ -37,7 +37,7 @@ namespace ElviTra.Tests
                 Assert.Equal(expected[2], string.Join(" ", exercise.SecondCollection.Concepts.Select(card)));
                 Assert.Equal((expected[1] + " " + expected[2]).Split(' ').OrderBy(s => s), provider.Concepts.Select(card).OrderBy(s => s));
             }
-            AssertContentForThemes(provider);
+            Game.AssertContentForThemes(provider);
         }
 
         [Fact]
@@ -57,7 +57,7 @@ namespace ElviTra.Tests
                 "Egel egel_portret: egel_staan egel_rollen"
             }, exercise.Characters.Select(c => $"{c.Name} {c.Portrait.name}: {string.Join(" ", c.AllPoses.Select(p => p.Name))}"));
             Assert.All(exercise.Characters.SelectMany(c => c.AllPoses), p => Assert.Equal(p.Name, p.Image.name));
-            AssertContentForThemes(provider);
+            Game.AssertContentForThemes(provider);
         }
 
         [Fact]
@@ -78,14 +78,7 @@ namespace ElviTra.Tests
                 Assert.All(wrong, w => Assert.Contains(w, theme));
                 Assert.DoesNotContain(question.Question, wrong);
             }
-            AssertContentForThemes(provider);
-        }
-
-        static void AssertContentForThemes(IGameExerciseProvider provider)
-        {
-            Assert.True(provider.HasContentForTheme(1));
-            Assert.True(provider.HasContentForTheme(2));
-            Assert.False(provider.HasContentForTheme(4));
+            Game.AssertContentForThemes(provider);
         }
     }
 }
