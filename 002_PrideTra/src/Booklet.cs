@@ -192,6 +192,7 @@ public sealed class Booklet : MonoBehaviour, IPointerClickHandler
 
 		_currentPagePair = _nextPagePair;
 		_nextPagePair = null;
+		_flipRoutine = null;
 	}
 
 	private void OnPagePairOpenedMessage(PagePairContentOpenedMessage message, object sender)

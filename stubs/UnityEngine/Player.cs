@@ -1,6 +1,6 @@
 // Stand-in for the Unity player: boots a first scene (build index 0), calls the
-// [RuntimeInitializeOnLoadMethod] methods, then runs frames: Start, Update, coroutines, LateUpdate,
-// then the objects destroyed in the frame. Time is simulated: each frame lasts FrameTime seconds.
+// [RuntimeInitializeOnLoadMethod] methods, then runs frames: Start, FixedUpdate, Update, coroutines,
+// LateUpdate, then the objects destroyed in the frame. Time is simulated: each frame lasts FrameTime seconds.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -81,6 +81,9 @@ namespace UnityEngine
                 b.Started = true;
                 Messages.Send(b, "Start");
             }
+            foreach (MonoBehaviour b in Behaviours.ToList())
+                if (b.Enabled && b.Started && !b._destroyed)
+                    Messages.Send(b, "FixedUpdate");
             foreach (MonoBehaviour b in Behaviours.ToList())
                 if (b.Enabled && b.Started && !b._destroyed)
                     Messages.Send(b, "Update");

@@ -1,9 +1,11 @@
 using System.Collections.Generic;
+using System.Reflection;
 using PrideTra.Audio;
 using PrideTra.Helpers;
 using PrideTra.Loca;
 using PrideTra.Messages;
 using UnityEngine;
+using UnityEngine.Audio;
 using Xunit;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
@@ -98,6 +100,8 @@ namespace ElviTra.Tests
             MessageSystem.GenericCallback<SoundMuteChangedMessage> sound = (m, s) => heard.Add("sound " + m.Muted);
             MessageSystem.AddListener(music);
             MessageSystem.AddListener(sound);
+            typeof(AudioMixerController).GetField("_mixer", BindingFlags.NonPublic | BindingFlags.Instance)
+                .SetValue(AudioMixerController.Instance, new AudioMixer());
 
             AudioMixerController.Instance.ToggleMusic();
             AudioMixerController.Instance.ToggleSound();

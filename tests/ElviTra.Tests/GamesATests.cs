@@ -6,7 +6,10 @@ using PrideTra.Games.AirBalloon;
 using PrideTra.Games.BicycleRace;
 using PrideTra.Games.Campfire;
 using PrideTra.Games.Cataoke;
+using PrideTra.Messages;
+using UnityEngine;
 using Xunit;
+using CataokeObserver = PrideTra.Games.Cataoke.StateObserver;
 
 namespace ElviTra.Tests
 {
@@ -96,6 +99,20 @@ namespace ElviTra.Tests
                 : $"{e.CorrectAnswerCount} right: " + string.Join(" ", e.Answers.Select(a => a.Answer + (a.IsCorrect ? "+" : "-")).OrderBy(a => a, StringComparer.Ordinal))))
                 .Distinct().OrderBy(s => s, StringComparer.Ordinal));
             Game.AssertContentForThemes(provider);
+        }
+
+        [Fact]
+        public void Cataoke_ANewObserverLetsInputThroughAfterAGameLeftDuringFeedback()
+        {
+            var left = new GameObject("left").AddComponent<CataokeObserver>();
+            MessageSystem.BroadCastToAll(new AllCatsFeedbackStartedMessage());
+            Assert.False(CataokeObserver.UserInputPossible);
+            UnityEngine.Object.Destroy(left.gameObject);
+            Player.Frame();
+
+            var next = new GameObject("next").AddComponent<CataokeObserver>();
+            Assert.True(CataokeObserver.UserInputPossible);
+            UnityEngine.Object.Destroy(next.gameObject);
         }
     }
 }

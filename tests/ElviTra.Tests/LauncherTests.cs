@@ -1,6 +1,8 @@
 using System;
+using System.Collections.Generic;
 using System.Diagnostics;
 using System.IO;
+using System.Linq;
 using Xunit;
 
 namespace ElviTra.Tests
@@ -12,29 +14,34 @@ namespace ElviTra.Tests
     public class LauncherTests : IDisposable
     {
         readonly Bucket _bucket = new Bucket();
+        readonly List<string> _homes = new List<string>();
 
         Run Launch(params string[] link)
         {
             var settings = _bucket.Settings;
             settings["HOME"] = Temp.Folder("home");
+            _homes.Add("HOME=" + settings["HOME"]);
             return new Run("ElviTraStartup", link, settings);
         }
 
-        public LauncherTests() => StopGames();
-
+        /// <summary>
+        /// Ends the games that these tests started, and no other: the launcher has returned by
+        /// then, so each is known by the HOME that its launch was given, and ended by its id.
+        /// </summary>
         public void Dispose()
-        {
-            StopGames();
-            _bucket.Dispose();
-        }
-
-        static void StopGames()
         {
             foreach (Process game in Process.GetProcessesByName("ElviTra"))
             {
-                game.Kill();
-                game.WaitForExit();
+                string environment;
+                try { environment = File.ReadAllText($"/proc/{game.Id}/environ"); }
+                catch (IOException) { continue; }
+                if (environment.Split('\0').Any(_homes.Contains))
+                {
+                    game.Kill();
+                    game.WaitForExit();
+                }
             }
+            _bucket.Dispose();
         }
 
         [Fact]

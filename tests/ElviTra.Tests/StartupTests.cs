@@ -17,7 +17,11 @@ namespace ElviTra.Tests
             return new Run("ElviTra", new string[0], settings);
         }
 
-        static Dictionary<string, string> NoBucket => new Dictionary<string, string> { ["ELVITRA_BUCKET_ADDRESS"] = "http://127.0.0.1:1" };
+        static Dictionary<string, string> NoBucket => new Dictionary<string, string>
+        {
+            ["ELVITRA_BUCKET_ADDRESS"] = "http://127.0.0.1:1",
+            ["ELVITRA_BUGSNAG_URL"] = "http://127.0.0.1:1/notify"
+        };
 
         static int Count(string output, string text) => Regex.Matches(output, Regex.Escape(text)).Count;
 

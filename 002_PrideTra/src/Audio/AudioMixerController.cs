@@ -15,7 +15,8 @@ namespace PrideTra.Audio
         /// </summary>
         private const string SoundVolumeParameter = "SoundVolume";
 
-        private readonly AudioMixer _mixer = new AudioMixer();
+        [SerializeField]
+        private AudioMixer _mixer = null;
         [SerializeField]
         private AudioMixerGroup _effectGroup = null;
         [SerializeField]

@@ -34,9 +34,12 @@ namespace PrideTra.Games.Cataoke
 
 		/// <summary>
 		/// Called when the value of the MonoBehaviour will be initialized.
+		/// Static values survive scene reloads, so they are reset here.
 		/// </summary>
 		public void Awake()
 		{
+			FeedbackIsHappening = false;
+			CameraIsMoving = false;
 			MessageSystem.AddListener<CorrectBoardAnswerMessage>(OnCatClicked);
 			MessageSystem.AddListener<CorrectCatFeedbackEndedMessage>(OnCatFinished);
 			MessageSystem.AddListener<WrongBoardAnswerMessage>(OnCatClicked);
