@@ -1,6 +1,7 @@
 // Stand-in for the Unity player: boots a first scene (build index 0), calls the
 // [RuntimeInitializeOnLoadMethod] methods, then runs frames: Start, FixedUpdate, Update, coroutines,
-// LateUpdate, then the objects destroyed in the frame. Time is simulated: each frame lasts FrameTime seconds.
+// LateUpdate, then the objects destroyed in the frame. Time is simulated: each frame lasts FrameTime
+// seconds.
 using System;
 using System.Collections;
 using System.Collections.Generic;
