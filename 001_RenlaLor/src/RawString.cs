@@ -1,4 +1,6 @@
+using System.Linq;
 using System.Xml;
+using System.Xml.Linq;
 using System.Xml.Serialization;
 
 using System.Xml.Schema;
@@ -30,18 +32,17 @@ namespace RenlaLor
 
         public void ReadXml(XmlReader reader)
         {
-            reader.ReadStartElement();
-            // ReadString stops at the first child element, so nested markup inside this element is
-            // not read into Value.
-            Value = reader.ReadString();
-            reader.ReadEndElement();
+            // Reads the whole element, empty or not: child elements are kept as their markup, text
+            // and CDATA as their text.
+            XElement element = (XElement)XNode.ReadFrom(reader);
+            Value = string.Concat(element.Nodes().Select(node =>
+                node is XText text ? text.Value : node.ToString(SaveOptions.DisableFormatting)));
         }
 
         public void WriteXml(XmlWriter writer)
         {
-            // Written with no escaping, so Value must already be well-formed XML or the output
-            // breaks.
-            writer.WriteRaw(Value);
+            // Written escaped, so any Value reads back as the same text.
+            writer.WriteString(Value);
         }
     }
 }

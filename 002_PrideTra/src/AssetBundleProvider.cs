@@ -31,7 +31,8 @@ namespace PrideTra
 
         /// <summary>
         /// Set once any bundle listed in the local manifest is missing after loading, or when
-        /// neither manifest is available; IsSuccesfull then stays false.
+        /// neither manifest is available or a download failed without one; IsSuccesfull then
+        /// stays false.
         /// </summary>
         private static bool _failed;
         private static bool _isDone;
@@ -156,6 +157,8 @@ namespace PrideTra
             // Every progress step below is a fraction of this value: 0.05 + 0.3 + 0.1 + 0.5 + 0.05
             // = 1.0, so with 0.8 the bar advances by at most 0.8.
             maxNormalizedProgress = Mathf.Clamp(maxNormalizedProgress, 0f, 1f);
+            _hasInternet = true;
+            _failed = _isDone = _downloadFailed = false;
 
             // Loaded bundles must be unloaded before their files can be overwritten and reloaded;
             // Unload(true) also destroys objects already taken from them.
@@ -399,10 +402,16 @@ namespace PrideTra
                         yield return loadingProgressObj.UpdateProgress(increment * maxNormalizedProgress);
                     }
                 }
+                else
+                {
+                    yield return loadingProgressObj.UpdateProgress(0.3f * maxNormalizedProgress);
+                }
 
                 // Runs even when nothing was downloaded, so the 0.1 progress step is always
                 // reported.
                 yield return DoOverwriteLocalBundlesWithDownloads(loadingProgressObj, maxNormalizedProgress);
+                // Without a local manifest a failed download leaves no bundle to load.
+                _failed |= _downloadFailed && !localManifestExists;
             }
         }
 
@@ -536,10 +545,17 @@ namespace PrideTra
                         }
                         else
                         {
-                            // The response is parsed without a guard; a malformed body throws out
-                            // of this coroutine.
-                            _onlineManifestFile =
-                                JsonUtility.FromJson<ElviTraAssetBundleManifest>(request.downloadHandler.text);
+                            // A malformed body counts as a failed attempt.
+                            try
+                            {
+                                _onlineManifestFile =
+                                    JsonUtility.FromJson<ElviTraAssetBundleManifest>(request.downloadHandler.text);
+                            }
+                            catch (Exception e)
+                            {
+                                Debug.LogError(e.Message);
+                                continue;
+                            }
                             request.downloadHandler.Dispose();
                             yield break;
                         }

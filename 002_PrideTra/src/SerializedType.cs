@@ -1,4 +1,5 @@
 using System;
+using System.Linq;
 using UnityEngine;
 
 namespace PrideTra
@@ -11,7 +12,8 @@ namespace PrideTra
     {
         /// <summary>
         /// Holds the type's FullName. Type.GetType without an assembly-qualified name only finds
-        /// types in the calling assembly or mscorlib, and otherwise returns null.
+        /// types in the calling assembly or mscorlib, so the other loaded assemblies are searched
+        /// too.
         /// </summary>
         [SerializeField]
         private string _typePath;
@@ -54,7 +56,8 @@ namespace PrideTra
             // Resolves again when the cache is empty or out of date with the stored path, for
             // example after deserialization.
             if (t._cachedType == null || !string.Equals(t._cachedType.FullName, t._typePath))
-                t._cachedType = Type.GetType(t._typePath);
+                t._cachedType = Type.GetType(t._typePath) ?? AppDomain.CurrentDomain.GetAssemblies()
+                    .Select(assembly => assembly.GetType(t._typePath)).FirstOrDefault(type => type != null);
 
             return t._cachedType;
         }

@@ -1,9 +1,11 @@
 using System.Collections.Generic;
+using System.IO;
 using System.Reflection;
 using PrideTra.Audio;
 using PrideTra.Helpers;
 using PrideTra.Loca;
 using PrideTra.Messages;
+using RenlaLor.Cataoke;
 using UnityEngine;
 using UnityEngine.Audio;
 using Xunit;
@@ -12,7 +14,7 @@ using Xunit;
 
 namespace ElviTra.Tests
 {
-    /// <summary>The game's own services: message bus, localisation, audio pool, mute toggles.</summary>
+    /// <summary>The game's own services: message bus, localisation, exercise data, audio pool, mute toggles.</summary>
     public class CoreTests
     {
         sealed class Listener : MonoBehaviour
@@ -61,9 +63,25 @@ namespace ElviTra.Tests
             TextLocalization.Init();
             Assert.True(TextLocalization.SelectLanguage("nl-be"));
 
-            Assert.Equal("ja, stoppen", TextLocalization.Get("button_exit_confirm"));
+            Assert.Equal("Ja, stoppen", TextLocalization.Get("button_exit_confirm"));
             Assert.StartsWith(TextLocalization.Get("Campfire") + " kon niet geladen worden",
                 TextLocalization.Get("error_campfire_assetbundles_load_failed"));
+        }
+
+        [Fact]
+        public void ExerciseText_KeepsItsMarkup_AnEmptyText_AndEscapesThroughASaveAndLoad()
+        {
+            var data = ("<CataokeData><Exercises><Exercise StartTheme=\"1\" EndTheme=\"2\"><Text/><Question>q</Question></Exercise>"
+                + "<Exercise><Text>De <b>kat</b> &amp; <![CDATA[<link=\"answer\">hond</link>]]></Text></Exercise></Exercises></CataokeData>")
+                .DeserializeXml<CataokeData>();
+            string file = Path.Combine(Temp.Folder("data"), "Data.xml");
+            XmlSerializer.SerializeFromFile(file, data);
+
+            foreach (var read in new[] { data, XmlSerializer.DeserializeFromFile<CataokeData>(file) })
+            {
+                Assert.Equal(("", "q"), (read.Exercises[0].Text.Value, read.Exercises[0].Question));
+                Assert.Equal("De <b>kat</b> & <link=\"answer\">hond</link>", read.Exercises[1].Text.Value);
+            }
         }
 
         static void PlayVoice(AudioClip clip, CallbackHandle callback)

@@ -84,14 +84,28 @@ namespace ElviTra.Tests
             {
                 Assert.True(game.WaitFor("Loaded All Assetbundles"), game.Output);
                 Assert.False(game.WaitFor(StartScene, 5), game.Output);
-                Assert.Contains("de spellen konden niet geladen worden", game.Output);
+                Assert.Contains("De spellen konden niet geladen worden", game.Output);
             }
+        }
+
+        [Fact]
+        public void AFirstStartWhoseBundleFailsToDownload_LoadsNoScene()
+        {
+            using var bucket = new Bucket();
+            // Listed in the manifest, but its name is no plain URL path, so the bucket never finds it.
+            Directory.CreateDirectory(Path.Combine(bucket.Bundles, "no such bundle"));
+            using Run game = StartGame(Temp.Folder("home"), bucket.Settings);
+
+            Assert.True(game.WaitFor("Loaded All Assetbundles"), game.Output);
+            Assert.False(game.WaitFor(StartScene, 5), game.Output);
+            Assert.Contains("De spellen konden niet geladen worden", game.Output);
         }
 
         [Theory]
         [InlineData("9.0.0", "2.0.0", "UpdateAvailable")]
         [InlineData("9.0.0", "9.0.0", "OutOfDate")]
-        public void VersionCheck_ReportsANewerServerVersion(string current, string minimum, string result)
+        [InlineData("9.0", "nine", "FailedToDownload")]
+        public void VersionCheck_ReportsANewerServerVersion_OrAFailureForAnUnreadableOne(string current, string minimum, string result)
         {
             string versionInfo = Path.Combine(Temp.Folder("version"), "ServerVersionInfo.xml");
             File.WriteAllText(versionInfo, $"<ServerVersionInfo><CurrentVersion>{current}</CurrentVersion><MinimumVersion>{minimum}</MinimumVersion></ServerVersionInfo>");

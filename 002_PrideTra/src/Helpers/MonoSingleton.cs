@@ -45,11 +45,17 @@ namespace PrideTra.Helpers
         }
 
         /// <summary>
-        /// A later duplicate does not replace m_Instance, but Init runs again on the existing
-        /// instance.
+        /// A later duplicate does not replace m_Instance; it is destroyed, and the existing
+        /// instance keeps its state.
         /// </summary>
         private void Awake()
         {
+            if (m_Instance != null && m_Instance != this)
+            {
+                Destroy(gameObject);
+                return;
+            }
+
             DontDestroyOnLoad(this);
 
             if (m_Instance == null)

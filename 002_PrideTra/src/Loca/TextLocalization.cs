@@ -274,8 +274,7 @@ namespace PrideTra.Loca
                     
                 }
                 
-                // The whole result, nested values included, is returned in lower case.
-                return result.ToLower();
+                return result;
             }
 
             // Key is not present.

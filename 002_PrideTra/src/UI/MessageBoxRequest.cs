@@ -77,7 +77,9 @@ namespace PrideTra.UI {
         /// Destroy the message box visual. This will clean and notify associated listeners.
         /// </summary>
         protected void Destroy() {
-            // Setting IsDone lets MessageBoxQueue move on to the next box.
+            // Setting IsDone lets MessageBoxQueue move on to the next box. A box closed without a
+            // press stops listening here too.
+            MessageSystem.RemoveListener<BoxButtonPressedMessage>(OnBoxButtonPressed, Instance);
             GameObject.Destroy(Instance.gameObject);
             IsDone = true;
             OnDestroy();

@@ -143,14 +143,21 @@ namespace PrideTra.Versioning {
                             failedAction(request.error);
                         }
                     } else {
-                        var text = (request.downloadHandler as DownloadHandlerBuffer).text;
+                        // An unreadable answer or version counts as a failed attempt.
+                        try {
+                            var text = (request.downloadHandler as DownloadHandlerBuffer).text;
 
-                        var serverVersionInfo = XmlSerializer.DeserializeFromText<ServerVersionInfo>(text);
-                        // Sets the counter to the last attempt so the loop's increment ends it
-                        // after this success.
-                        tries = ElviTraSettings.DownloadAttempts - 1;
-                        Debug.Log("ServerInfo: Min: " + serverVersionInfo.MinimumVersion + " - Cur: " + serverVersionInfo.CurrentVersion);
-                        completeAction(serverVersionInfo);
+                            var serverVersionInfo = XmlSerializer.DeserializeFromText<ServerVersionInfo>(text);
+                            // Sets the counter to the last attempt so the loop's increment ends it
+                            // after this success.
+                            tries = ElviTraSettings.DownloadAttempts - 1;
+                            Debug.Log("ServerInfo: Min: " + serverVersionInfo.MinimumVersion + " - Cur: " + serverVersionInfo.CurrentVersion);
+                            completeAction(serverVersionInfo);
+                        } catch (Exception e) {
+                            if (tries == ElviTraSettings.DownloadAttempts - 1) {
+                                failedAction(e.Message);
+                            }
+                        }
                     }
                 } 
             }
