@@ -37,8 +37,6 @@ namespace UnityEngine
         public static void LogErrorFormat(string format, params object[] args) => LogError(string.Format(format, args));
 
         public static void LogErrorFormat(Object context, string format, params object[] args) => LogErrorFormat(format, args);
-
-        public static void DrawLine(Vector3 start, Vector3 end) { }
     }
 
     public static class Application

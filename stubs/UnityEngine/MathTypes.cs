@@ -144,6 +144,8 @@ namespace UnityEngine
 
         public static float Lerp(float a, float b, float t) => a + (b - a) * Clamp01(t);
 
+        public static float DeltaAngle(float current, float target) => ((target - current) % 360f + 540f) % 360f - 180f;
+
         public static float PingPong(float t, float length)
         {
             float m = t - MathF.Floor(t / (length * 2f)) * length * 2f;

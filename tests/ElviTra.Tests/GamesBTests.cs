@@ -1,11 +1,13 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using System.Reflection;
 using PrideTra;
 using PrideTra.Games;
 using PrideTra.Games.ChickenCoop;
 using PrideTra.Games.FlashCards;
 using PrideTra.Games.KittenRescue;
+using UnityEngine;
 using Xunit;
 
 namespace ElviTra.Tests
@@ -83,6 +85,31 @@ namespace ElviTra.Tests
             });
             Assert.All(exercises.Skip(1).Zip(exercises), pair => Assert.NotSame(pair.Second, pair.First));
             Game.AssertContentForThemes(provider);
+        }
+
+        [Fact]
+        public void KittenRescue_ABalloonTiltsTowardItsAnchorOnEitherSideAndSettlesThere()
+        {
+            var settings = (PendulumSettings)ScriptableObject.CreateInstance(typeof(PendulumSettings));
+            JsonUtility.FromJsonOverwrite("{\"_upwardForce\": 0}", settings);
+            var anchor = new GameObject("anchor").transform;
+            var balloons = new[] { -1f, 1f }.Select(x =>
+            {
+                var balloon = new GameObject("balloon").AddComponent<PendulumSolver>();
+                typeof(PendulumSolver).GetField("_settings", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(balloon, settings);
+                balloon.SetAnchor(anchor);
+                balloon.transform.position = new Vector3(x, 1, 0);
+                return balloon;
+            }).ToList();
+
+            for (int i = 0; i < 200; i++)
+                Player.Frame();
+
+            // The rope leans 45 degrees; a quarter of that is carried into the tilt.
+            Assert.Equal(11.25, balloons[0].transform.rotation.eulerAngles.z, 0.1);
+            Assert.Equal(360 - 11.25, balloons[1].transform.rotation.eulerAngles.z, 0.1);
+            balloons.ForEach(b => UnityEngine.Object.Destroy(b.gameObject));
+            UnityEngine.Object.Destroy(anchor.gameObject);
         }
 
         /// <summary>A game's ten cards for theme 1: one shuffled pass over the theme's cards (the letters skip the first), never one twice in a row.</summary>

@@ -2,10 +2,14 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using PrideTra;
+using PrideTra.Audio;
 using PrideTra.Games.MoleTunnel;
 using PrideTra.Games.Platformer;
 using PrideTra.Games.RaftingCrew;
+using PrideTra.Messages;
+using UnityEngine;
 using Xunit;
+using MoleTunnelObserver = PrideTra.Games.MoleTunnel.StateObserver;
 
 namespace ElviTra.Tests
 {
@@ -39,6 +43,19 @@ namespace ElviTra.Tests
                 Assert.Subset(answers[question(e)].ToHashSet(), gifts.ToHashSet());
             });
             Game.AssertContentForThemes(provider);
+        }
+
+        [Fact]
+        public void MoleTunnel_ANewObserverHoldsInputBackAfterAGameLeftWithInputOpen()
+        {
+            var left = new MoleTunnelObserver();
+            MessageSystem.BroadCastToAll(new DiggingCompletedMessage());
+            Assert.True(MoleTunnelObserver.UserInputPossible);
+            left.Destroy();
+
+            var next = new MoleTunnelObserver();
+            Assert.False(MoleTunnelObserver.UserInputPossible);
+            next.Destroy();
         }
 
         [Fact]
@@ -83,6 +100,26 @@ namespace ElviTra.Tests
             Assert.Equal(theme.Select(a => a + "/" + a.Trim('[', ']')).OrderBy(a => a), answers.OrderBy(a => a));
             Assert.NotEqual(theme, answers.Select(a => a.Split('/')[0]));
             Game.AssertContentForThemes(provider);
+        }
+
+        [Fact]
+        public void RaftingCrew_AMouseSoundPlaysAtTheVolumeSetForIt()
+        {
+            Game.Boot();
+            var mouse = new GameObject("mouse");
+            mouse.SetActive(false);
+            JsonUtility.FromJsonOverwrite("{\"_pickUpVolume\": 0.3, \"_pickUpClips\": [\"Transition\"], \"_landVolume\": 0.6, \"_landClips\": [\"Transition\"]}",
+                mouse.AddComponent<MouseAudioHandler>());
+            mouse.SetActive(true);
+            Func<float[]> playing = () => AudioSourcePool.Instance.gameObject.GetComponents<AudioSource>()
+                .Where(s => s.isPlaying && s.clip.name == "Transition").Select(s => s.volume).ToArray();
+
+            MessageSystem.BroadCastToAll(new MousePickedUpMessage());
+            Assert.Equal(new[] { 0.3f }, playing());
+            Player.RunFor(1f);
+            MessageSystem.BroadCastToAll(new MouseLandedOnRaftMessage());
+            Assert.Equal(new[] { 0.6f }, playing());
+            UnityEngine.Object.Destroy(mouse);
         }
     }
 }

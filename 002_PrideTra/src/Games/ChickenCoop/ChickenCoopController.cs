@@ -89,6 +89,7 @@ namespace PrideTra.Games.ChickenCoop
         private void OnDestroy()
         {
             MessageSystem.RemoveListener<ExerciseCompletedMessage>(OnExerciseCompleted);
+            MessageSystem.RemoveListener<EndSequenceCompletedMessage>(OnEndSequenceCompleted);
         }
     }
 }

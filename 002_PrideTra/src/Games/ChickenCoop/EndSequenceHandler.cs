@@ -51,7 +51,6 @@ namespace PrideTra.Games.ChickenCoop
             {
                 // One running clock for all groups: each group starts when the total elapsed time
                 // reaches its Time, and the group before it then stops.
-                timePassed += Time.deltaTime;
                 while( chickList[i].Time > timePassed)
                 {
                     yield return null;

@@ -16,8 +16,7 @@ namespace PrideTra.Games.FlashCards
 		protected override string BundleName => "flashcards";
 
 		/// <summary>
-		/// Returns false while the data is not yet loaded. Matches letters against the current
-		/// settings theme.
+		/// Returns false while the data is not yet loaded. Matches letters against the given theme.
 		/// </summary>
 		public bool HasContentForTheme(int theme)
 		{
@@ -25,7 +24,7 @@ namespace PrideTra.Games.FlashCards
 			{
 				foreach (RenlaLor.FlashCards.Letter letter in Data.Letters)
 				{
-					if (PerformLetterThemeCheck(letter, ElviTraSettings.Theme.ToString()))
+					if (PerformLetterThemeCheck(letter, theme.ToString()))
 					{
 						return true;
 					}

@@ -17,8 +17,7 @@ namespace PrideTra.Games.FlashCards
 		protected override string BundleName => "flashcards";
 
 		/// <summary>
-		/// Returns false while the data is not yet loaded. Matches words against the current
-		/// settings theme.
+		/// Returns false while the data is not yet loaded. Matches words against the given theme.
 		/// </summary>
 		public bool HasContentForTheme(int theme)
 		{
@@ -26,7 +25,7 @@ namespace PrideTra.Games.FlashCards
 			{
 				foreach (RenlaLor.FlashCards.Word word in Data.Words)
 				{
-					if (PerformWordThemeCheck(word, ElviTraSettings.Theme.ToString()))
+					if (PerformWordThemeCheck(word, theme.ToString()))
 					{
 						return true;
 					}

@@ -83,8 +83,8 @@ namespace PrideTra.Games.KittenRescue
         {
             _stateObserver.Destroy();
             _stateObserver = null;
-            // The end-sequence listener is removed in EndGame instead, so it is not removed here.
             MessageSystem.RemoveListener<RescueTeamRiseCompleteMessage>(OnRescueTeamRiseComplete, null);
+            MessageSystem.RemoveListener<EndSequenceEndedMessage>(OnEndSequenceEnded, null);
         }
     }
 }

@@ -34,9 +34,9 @@ namespace PrideTra.Games.KittenRescue
             else
             {
                 Debug.LogFormat("error_{0}_assetbundles_load_failed", bundleName);
+                yield break;
             }
 
-            // Runs even when loading failed, when _data is still null.
             DoTest();
         }
 

@@ -9,13 +9,14 @@ namespace PrideTra.Games.KittenRescue
 	public sealed class StateObserver
 	{
 		/// <summary>
-		/// Static, so any script can read it without holding this instance. It is false until the
-		/// first exercise starts.
+		/// Static, so any script can read it without holding this instance. Each new observer sets
+		/// it false until its first exercise starts.
 		/// </summary>
 		public static bool UserInputPossible { get; private set; }
 
 		public StateObserver()
 		{
+			UserInputPossible = false;
 			MessageSystem.AddListener<CorrectAnswerGivenMessage>(OnCorrectAnswerGiven);
 			MessageSystem.AddListener<ExerciseStartedMessage>(OnExerciseStarted);
 		}

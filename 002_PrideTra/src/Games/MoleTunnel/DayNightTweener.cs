@@ -158,7 +158,7 @@ namespace PrideTra.Games.MoleTunnel
                     var degrees1 = startDegrees + step * i;
                     var degrees2 = startDegrees + step * (i + 1);
 
-                    Debug.DrawLine(ElypsePoint(elypse, degrees1) + midPoint, ElypsePoint(elypse, degrees2) + midPoint);
+                    Gizmos.DrawLine(ElypsePoint(elypse, degrees1) + midPoint, ElypsePoint(elypse, degrees2) + midPoint);
                 }
 
                 var endpoint = ElypsePoint(elypse, endDegrees) + midPoint;

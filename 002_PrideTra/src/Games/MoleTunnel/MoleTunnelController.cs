@@ -127,6 +127,7 @@ namespace PrideTra.Games.MoleTunnel
             MessageSystem.RemoveListener<GirlFriendGaveFeedbackMessage>(OnGirlfriendGaveFeedback);
             MessageSystem.RemoveListener<MoleLandedMessage>(OnMoleLanded);
             MessageSystem.RemoveListener<PresentClickedMessage>(OnPresentClicked);
+            MessageSystem.RemoveListener<EndSequenceEndedMessage>(OnEndSequenceEnded);
 		}
 	}
 }

@@ -33,9 +33,9 @@ namespace PrideTra.Games.MoleTunnel
             else
             {
                 Debug.LogFormat("error_{0}_assetbundles_load_failed", bundleName);
+                yield break;
             }
 
-            // Runs even when the bundle failed to load, in which case _data is still null.
             DoTest();
         }
 

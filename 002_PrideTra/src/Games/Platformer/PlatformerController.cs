@@ -99,6 +99,7 @@ namespace PrideTra.Games.Platformer
             MessageSystem.RemoveListener<FloorActivatedMessage>(OnFloorActivated);
             MessageSystem.RemoveListener<IntroSequenceEndedMessage>(OnIntroSequenceEnded);
             MessageSystem.RemoveListener<PlatformerExerciseCompletedMessage>(OnExerciseCompleted);
+            MessageSystem.RemoveListener<EndSequenceEndedMessage>(OnEndSequenceDone);
         }
     }
 }

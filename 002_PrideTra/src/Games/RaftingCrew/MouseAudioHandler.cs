@@ -62,7 +62,7 @@ namespace PrideTra.Games.RaftingCrew
 
         private void OnMousePickedUp(MousePickedUpMessage message, object sender)
         {
-            Play(_pickUpPlaylist);
+            Play(_pickUpPlaylist, _pickUpVolume);
         }
         
         private void OnMouseDropped(MouseDroppedMessage message, object sender)
@@ -71,7 +71,7 @@ namespace PrideTra.Games.RaftingCrew
             // passed since the last sound.
             if ((_lastTriggerTime + _minimumWaitForDropSound) < Time.time)
             {
-                Play(_dropPlaylist);
+                Play(_dropPlaylist, _dropVolume);
             }
         }
         
@@ -83,11 +83,11 @@ namespace PrideTra.Games.RaftingCrew
         {
             if ((_lastTriggerTime + _minimumWaitForLandSound) < Time.time)
             {
-                Play(_landPlaylist);
+                Play(_landPlaylist, _landVolume);
             }
         }
 
-        private void Play(Playlist<AudioClip> playlist)
+        private void Play(Playlist<AudioClip> playlist, float volume)
         {
             // Set even when the clip turns out null, so the gap still counts from this attempt.
             _lastTriggerTime = Time.time;
@@ -95,6 +95,7 @@ namespace PrideTra.Games.RaftingCrew
             data.SetToMB20Effect();
             // Pitch is centred on 1: with variation 0.2 it falls between 0.9 and 1.1.
             data.pitch = (1f - _pitchVariation / 2) + (Random.value * _pitchVariation);
+            data.volume = volume;
             data.clip = playlist.Next();
             
             if (data.clip != null)

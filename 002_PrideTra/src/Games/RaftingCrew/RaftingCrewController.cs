@@ -95,6 +95,7 @@ namespace PrideTra.Games.RaftingCrew
             MessageSystem.RemoveListener<QuestionStartedMessage>(OnQuestionStarted, null);
             MessageSystem.RemoveListener<MouseSelectedForRaftMessage>(OnMouseLandedOnRaft, null);
             MessageSystem.RemoveListener<ExerciseCompletedMessage>(OnExerciseCompleted, null);
+            MessageSystem.RemoveListener<EndSequenceEndedMessage>(OnEndSequenceEnded, null);
         }
     }
 }

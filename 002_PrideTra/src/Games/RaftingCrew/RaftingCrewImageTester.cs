@@ -38,6 +38,7 @@ namespace PrideTra.Games.RaftingCrew
             else
             {
                 Debug.LogFormat("error_{0}_assetbundles_load_failed", bundleName);
+                yield break;
             }
             
             DoTest();
