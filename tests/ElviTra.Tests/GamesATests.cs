@@ -1,14 +1,21 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using System.Reflection;
+using System.Threading;
+using System.Threading.Tasks;
 using PrideTra;
+using PrideTra.Games;
 using PrideTra.Games.AirBalloon;
 using PrideTra.Games.BicycleRace;
 using PrideTra.Games.Campfire;
 using PrideTra.Games.Cataoke;
+using PrideTra.Helpers;
 using PrideTra.Messages;
 using UnityEngine;
+using UnityEngine.UI;
 using Xunit;
+using CataokeBoard = PrideTra.Games.Cataoke.AnswerBoard;
 using CataokeObserver = PrideTra.Games.Cataoke.StateObserver;
 
 namespace ElviTra.Tests
@@ -33,6 +40,18 @@ namespace ElviTra.Tests
         }
 
         [Fact]
+        public void AirBalloon_GivesTheOnlyWordOfTheThemeEveryTime()
+        {
+            var provider = new AirBalloonExerciseProvider();
+            LoadContent(provider, "<AirBalloonData><WordGroups><WordGroup><Words><Word IsBasic=\"true\" Value=\"maan\" Audio=\"maan\" /></Words>"
+                + "<StartTheme>1</StartTheme><EndTheme>1</EndTheme></WordGroup></WordGroups></AirBalloonData>");
+
+            List<AirBalloonExercise> words = Finishes(provider.GetExercise);
+
+            Assert.Equal(Enumerable.Repeat("maan", AirBalloonController.NumberOfExercises), words.Select(w => w.Question));
+        }
+
+        [Fact]
         public void BicycleRace_GivesTheThemesExercisesWithTheirAnswersOutOfOrder()
         {
             var provider = (BicycleRaceProvider)ProviderLocator.Get(GameNames.BicycleRace);
@@ -50,6 +69,18 @@ namespace ElviTra.Tests
                 "Maak de zin.: ik zie een kat"
             }, exercises.Select(e => e.SubjectText + ": " + string.Join(" ", e.Answers.OrderBy(a => a.Index).Select(a => a.HasImage ? a.Image.name : a.Text))).Distinct().OrderBy(s => s, StringComparer.Ordinal));
             Game.AssertContentForThemes(provider);
+        }
+
+        [Fact]
+        public void BicycleRace_GivesAnExerciseOfOneAnswerAsItIs()
+        {
+            var provider = new BicycleRaceProvider();
+            LoadContent(provider, "<BicycleRaceData><Exercises><Exercise StartTheme=\"1\" EndTheme=\"1\"><SubjectText>Leg de letter.</SubjectText>"
+                + "<Answers><Answer Value=\"a\" /></Answers></Exercise></Exercises></BicycleRaceData>");
+
+            BicycleRaceExercise exercise = Finishes(provider.GetExercise);
+
+            Assert.Equal("a", Assert.Single(exercise.Answers).Text);
         }
 
         [Fact]
@@ -78,6 +109,27 @@ namespace ElviTra.Tests
                 Assert.All(e.Answers, a => Assert.Contains(a.Image.name, a.IsCorrect ? new[] { word + "1", word + "2" } : wrong[word]));
             });
             Game.AssertContentForThemes(provider);
+        }
+
+        [Fact]
+        public void Campfire_GivesNoExerciseWhenNoneOfTheThemeHasThreePictures()
+        {
+            var provider = new CampfireExerciseProvider();
+            LoadContent(provider, "<CampfireData><Exercises><Exercise Word=\"kat\" StartTheme=\"1\" EndTheme=\"1\" Audio=\"kat\">"
+                + "<CorrectAnswers><Answer Image=\"kat1\" /></CorrectAnswers><WrongAnswers><Answer Image=\"vis1\" /></WrongAnswers></Exercise></Exercises></CampfireData>");
+            // A draw that tries again without end is held at its hundredth try, so that it fails the
+            // test instead of overflowing the stack.
+            int tries = 0;
+            Application.LogCallback hold = (text, trace, type) => { if (text.StartsWith("Not enough wrong answers") && ++tries == 100) Thread.Sleep(Timeout.Infinite); };
+            Application.logMessageReceived += hold;
+            try
+            {
+                Assert.Null(Finishes(provider.GetExercise));
+            }
+            finally
+            {
+                Application.logMessageReceived -= hold;
+            }
         }
 
         [Fact]
@@ -113,6 +165,72 @@ namespace ElviTra.Tests
             var next = new GameObject("next").AddComponent<CataokeObserver>();
             Assert.True(CataokeObserver.UserInputPossible);
             UnityEngine.Object.Destroy(next.gameObject);
+        }
+
+        [Fact]
+        public void Cataoke_ACatIsHeardOnlyWhenItsBoardTakesAClick()
+        {
+            var provider = new CataokeExerciseProvider();
+            Game.LoadContent(provider, 1);
+            ExerciseController.CurrentExercise = Game.Draw(provider.GetExercise, 5).First(e => !e.AnswersArePartOfText);
+            var observer = new GameObject("observer").AddComponent<CataokeObserver>();
+            // A cat and its board as the scene holds them.
+            var cat = new GameObject("cat");
+            cat.SetActive(false);
+            cat.AddComponent<Animator>();
+            var board = new GameObject("board");
+            board.transform.SetParent(cat.transform);
+            board.AddComponent<Animator>();
+            new GameObject("text").AddComponent<Text>().transform.SetParent(board.transform);
+            var answerBoard = board.AddComponent<CataokeBoard>();
+            var singer = cat.AddComponent<Cat>();
+            typeof(Cat).GetField("_associatedAnswerBoard", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(singer, answerBoard);
+            cat.SetActive(true);
+            var heard = new List<string>();
+            MessageSystem.GenericCallback<BoardClickedMessage> clicked = (m, s) => heard.Add("board clicked");
+            MessageSystem.GenericCallback<CorrectBoardAnswerMessage> correct = (m, s) => heard.Add("correct");
+            MessageSystem.AddListener(clicked);
+            MessageSystem.AddListener(correct);
+            try
+            {
+                // Clicked before its board has an answer, then while the camera moves: not heard.
+                singer.OnPointerClick(null);
+                singer.SetAnswer(ExerciseController.CurrentExercise.Answers.First(a => a.IsCorrect));
+                Player.RunFor(0.1f);
+                MessageSystem.BroadCastToAll(new CameraMoveStartedMessage());
+                singer.OnPointerClick(null);
+                MessageSystem.BroadCastToAll(new CameraMoveCompletedMessage());
+                // Clicked with the board up: the right answer, once, also when its board is clicked after.
+                singer.OnPointerClick(null);
+                singer.OnPositiveMawCompletedAnimEvent();
+                answerBoard.OnPointerClick(null);
+            }
+            finally
+            {
+                MessageSystem.RemoveListener(clicked);
+                MessageSystem.RemoveListener(correct);
+                UnityEngine.Object.Destroy(cat);
+                UnityEngine.Object.Destroy(observer.gameObject);
+                Player.Frame();
+                ExerciseController.CurrentExercise = null;
+            }
+
+            Assert.Equal(new[] { "correct" }, heard);
+        }
+
+        /// <summary>Loads a game's content for theme 1 from the given data, as the scene does when the hub has already read it.</summary>
+        static void LoadContent<TData, TExercise>(ExerciseProvider<TData, TExercise> provider, string data)
+        {
+            typeof(ExerciseProvider<TData, TExercise>).GetProperty("Data", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(provider, data.DeserializeXml<TData>());
+            Game.LoadContent(provider, 1);
+        }
+
+        /// <summary>The call's result, which must come within a few seconds: a call that never ends fails the test instead of hanging it.</summary>
+        static T Finishes<T>(Func<T> call)
+        {
+            Task<T> task = Task.Run(call);
+            Assert.True(task.Wait(TimeSpan.FromSeconds(5)), "The call did not finish.");
+            return task.Result;
         }
     }
 }

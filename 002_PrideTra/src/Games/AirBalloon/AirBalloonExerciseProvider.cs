@@ -69,13 +69,13 @@ namespace PrideTra.Games.AirBalloon
             for (int i = 0; i < AirBalloonController.NumberOfExercises; ++i)
             {
                 Word selectedWord;
-                // Avoids the same word twice in a row, but words may still repeat later. With a
-                // single word in the content this loop never ends.
+                // Avoids the same word twice in a row, but words may still repeat later. A single
+                // word in the content is given every time.
                 do
                 {
                     selectedWord = _content[Random.Range(0, _content.Count)];
                 }
-                while (selectedWord == lastSelectedWord);
+                while (selectedWord == lastSelectedWord && _content.Count > 1);
 
                 // The audio is looked up by the word's Audio name among the bundle's clips.
                 exercises.Add(new AirBalloonExercise(selectedWord.Value, _audioClips.FindByName(selectedWord.Audio)));

@@ -42,6 +42,11 @@ namespace PrideTra.Games.BicycleRace
         /// Counts drags across every instance; the loop is audible while the count is above zero.
         /// </summary>
         private static int _dragCount;
+        /// <summary>
+        /// Whether this bicycle's drag is in the count, so it is taken out if the bicycle goes
+        /// mid-drag.
+        /// </summary>
+        private bool _isDragged;
 
         private Playlist<AudioClip> _pickUpPlaylist;
         private Playlist<AudioClip> _dropPlaylist;
@@ -109,10 +114,15 @@ namespace PrideTra.Games.BicycleRace
             var draggable = GetComponent<Draggable>();
             MessageSystem.RemoveListener<DragStartedMessage>(OnDragStarted, draggable);
             MessageSystem.RemoveListener<DragEndedMessage>(OnDragEnded, draggable);
+            if (_isDragged)
+            {
+                _dragCount--;
+            }
         }
 
         private void OnDragStarted(DragStartedMessage message, object sender)
         {
+            _isDragged = true;
             AddDrag();
             var source = new AudioSourceData();
             source.SetToMB20Effect();
@@ -123,6 +133,7 @@ namespace PrideTra.Games.BicycleRace
 
         private void OnDragEnded(DragEndedMessage message, object sender)
         {
+            _isDragged = false;
             RemoveDrag();
             var source = new AudioSourceData();
             source.SetToMB20Effect();

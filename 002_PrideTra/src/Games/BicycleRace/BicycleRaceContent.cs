@@ -26,7 +26,7 @@ namespace PrideTra.Games.BicycleRace {
 
 		/// <summary>
 		/// Repeats the shuffle until at least one answer is out of place. With fewer than two
-		/// answers the order is always correct, so this loop never ends.
+		/// answers the order is always correct, so it is left as it is.
 		/// </summary>
 		public void ShuffleAnswers() {
 			var isOrderStillCorrect = false;
@@ -39,7 +39,7 @@ namespace PrideTra.Games.BicycleRace {
 						break;
 					}
 				}
-			} while(isOrderStillCorrect);
+			} while(isOrderStillCorrect && Answers.Count > 1);
 		}
 
 		public string DebugString() {

@@ -66,7 +66,9 @@ namespace PrideTra.Games.Campfire
 		{
 			foreach (Exercise exercise in data.Exercises)
 			{
-				if (PerformThemeCheck (exercise, ElviTraSettings.Theme))
+				// An exercise with fewer than three answers in all cannot fill the boards, so it is
+				// left out.
+				if (PerformThemeCheck (exercise, ElviTraSettings.Theme) && exercise.CorrectAnswers.Count + (exercise.WrongAnswers?.Count ?? 0) >= nbCharacters)
 				{
 					_exercises.Add (exercise);
 				}
@@ -127,8 +129,8 @@ namespace PrideTra.Games.Campfire
 			if(wrongAnswerCount != wrongAnswers.Count ())
 			{
 				Debug.LogErrorFormat("Not enough wrong answers to support {0}correct, {1}wrong in EX(T:{2} W:{3})", correctAnswers.Count(), wrongAnswerCount, exercise.StartTheme, exercise.Word);
-				// Draws the next exercise instead; this recursion keeps going for as long as each
-				// exercise lacks wrong answers.
+				// Draws the next exercise instead; ParseData keeps only exercises that can fill
+				// three boards, so this recursion ends.
 				return CreateExercise ();
 			}
 				

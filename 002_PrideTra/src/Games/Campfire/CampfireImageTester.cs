@@ -36,10 +36,9 @@ namespace PrideTra.Games.Campfire
 			else
 			{
 				Debug.LogFormat ("error_{0}_assetbundles_load_failed", bundleName);
+				yield break;
 			}
 
-			// Runs even when the bundle is missing, in which case the data and images are still
-			// null.
 			DoTest ();
 		}
 
@@ -54,8 +53,8 @@ namespace PrideTra.Games.Campfire
 					Texture2D tex = _images.FindByName (correctAnswer.Image);
 				}
 
-				// Unlike the provider, this loop has no null check for WrongAnswers.
-				foreach (var wrongAnswer in exercise.WrongAnswers)
+				// As in the provider, a missing WrongAnswers list counts as empty.
+				foreach (var wrongAnswer in exercise.WrongAnswers ?? new List<RenlaLor.Campfire.Answer> ())
 				{
 					Texture2D tex = _images.FindByName (wrongAnswer.Image);
 				}

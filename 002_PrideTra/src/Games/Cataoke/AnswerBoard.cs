@@ -28,6 +28,11 @@ namespace PrideTra.Games.Cataoke
         bool _mustBroadcastLoweringEvent;
         Color _defaultColor;
 
+        /// <summary>
+        /// True when a click on the board, or on its cat, is taken.
+        /// </summary>
+        public bool IsClickable { get { return StateObserver.UserInputPossible && _isClickable; } }
+
         void Awake()
         {
             _text = this.SafeGetChildComponent<Text>(true);
@@ -118,6 +123,7 @@ namespace PrideTra.Games.Cataoke
 
         public void CheckAnswer()
         {
+            _isClickable = false;
             if (_currentAnswer.IsCorrect)
             {
                 MessageSystem.BroadCastToOthers(new CorrectBoardAnswerMessage(), this);

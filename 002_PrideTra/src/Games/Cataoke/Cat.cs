@@ -53,6 +53,7 @@ namespace PrideTra.Games.Cataoke
             MessageSystem.RemoveListener<WrongBoardAnswerMessage>(OnWrongBoardClicked, _associatedAnswerBoard);
             MessageSystem.RemoveListener<ReadyForEndSequenceMessage>(OnReadyForEndSequence);
             MessageSystem.RemoveListener<AllCorrectAnswersGivenMessage>(OnAllCorrectAnswersGiven);
+            MessageSystem.RemoveListener<CameraMoveCompletedMessage>(ShowAnswerOnCameraStop);
         }
 
         /// <summary>
@@ -101,7 +102,7 @@ namespace PrideTra.Games.Cataoke
 
         public void OnPointerClick(PointerEventData eventData)
         {
-            if (IsClickable)
+            if (IsClickable && _associatedAnswerBoard.IsClickable)
             {
                 AudioSourcePool.PlayUserInteraction();
                 // Clicking the cat checks its board at once, skipping the board's bounce.

@@ -140,7 +140,9 @@ namespace PrideTra.Games.Cataoke
         private void ColorCharacter(int charIndex, Color32 color)
         {
             // Each visible character is a quad of four vertices starting at vertexIndex in its
-            // material's mesh.
+            // material's mesh; an invisible one, such as a space, has no quad of its own.
+            if (!_text.textInfo.characterInfo[charIndex].isVisible)
+                return;
             int meshIndex = _text.textInfo.characterInfo[charIndex].materialReferenceIndex;
             int index = _text.textInfo.characterInfo[charIndex].vertexIndex;
 
