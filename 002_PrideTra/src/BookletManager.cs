@@ -74,7 +74,7 @@ public sealed class BookletManager : MonoBehaviour
 					_bookletOrder[lastPosition].SetSubject(validSubjects[i]);
 					lastPosition++;
 				}
-				else
+				else if (rightPosition < bookletTotal)
 				{
 					_bookletOrder[rightPosition].SetSubject(validSubjects[i]);
 					rightPosition++;

@@ -36,6 +36,7 @@ namespace PrideTra
 		bool _appearOnAwake;
 
 		Renderer _renderer;
+		Vector3 _scale;
 
 		/// <summary>
 		/// Keeps the inspector ranges ordered, so the random delay and day window are never
@@ -52,6 +53,7 @@ namespace PrideTra
 
 		void Start()
 		{
+			_scale = transform.localScale;
 			_renderer = GetComponent<Renderer>();
 			if (_renderer != null)
 				_renderer.enabled = false;
@@ -175,7 +177,7 @@ namespace PrideTra
 			}
 			// The scale is restored after hiding so a later appear starts from the authored size,
 			// not zero.
-			transform.localScale = initialScale;
+			transform.localScale = _scale;
 		}
 	}
 }

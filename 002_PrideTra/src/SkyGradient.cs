@@ -50,13 +50,15 @@ public class SkyGradient : MonoBehaviour
 	#region events
 	private void OnStateEntered(ThemeSelectedMessage message, object sender)
 	{
-		// Fades are not stopped before a new one starts, so fast back-and-forth can run two fades
-		// that fight over the alpha.
+		// A running fade is stopped first, so fast back-and-forth never runs two fades that fight
+		// over the alpha.
+		StopAllCoroutines();
 		StartCoroutine(DoFadeIn());
 	}
 
 	private void OnGoBackToThemes(GoBackToThemesMessage message, object sender)
 	{
+		StopAllCoroutines();
 		StartCoroutine(DoFadeOut());
 	}  
 	#endregion

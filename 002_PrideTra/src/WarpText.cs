@@ -1,5 +1,6 @@
 using System.Collections;
 using System.IO;
+using System.Linq;
 using TMPro;
 using UnityEngine;
 
@@ -62,12 +63,11 @@ namespace PrideTra
         {
             get
             {
-                // Only the value of the second key is compared, so a change to other keys or their
-                // timing does not trigger a redraw.
+                // Every key is compared, so a change to any key or its timing triggers a redraw.
                 return
                     !TmpText.havePropertiesChanged &&
                     _oldCurveScale == _curveScale &&
-                    _oldCurve.keys[1].value == _vertexCurve.keys[1].value;
+                    _oldCurve.keys.SequenceEqual(_vertexCurve.keys);
             }
         }
 

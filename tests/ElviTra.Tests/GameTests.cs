@@ -1,11 +1,19 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using System.Reflection;
 using System.Text.Json;
+using System.Threading.Tasks;
 using PrideTra;
+using PrideTra.Audio;
 using PrideTra.Games;
+using PrideTra.Helpers;
 using PrideTra.Messages;
+using PrideTra.Timeline;
+using PrideTra.UI;
 using UnityEngine;
+using UnityEngine.Audio;
+using UnityEngine.UI;
 using UnityEngine.SceneManagement;
 using Xunit;
 
@@ -69,6 +77,42 @@ namespace ElviTra.Tests
                 Assert.Equal(theme != 4, provider.HasContentForTheme(theme));
             }
             ElviTraSettings.Theme = 1;
+        }
+
+        /// <summary>An object as a scene holds it; a root starts inactive, so its components wake only once it is activated.</summary>
+        public static GameObject Object(string name, Transform parent = null)
+        {
+            var go = new GameObject(name);
+            if (parent == null)
+                go.SetActive(false);
+            go.transform.SetParent(parent);
+            return go;
+        }
+
+        /// <summary>Adds a component with its serialized fields set, as the scene sets them before Awake.</summary>
+        public static T Add<T>(GameObject go, params (string field, object value)[] fields) where T : Component
+        {
+            T component = go.AddComponent<T>();
+            foreach (var (field, value) in fields)
+                typeof(T).GetField(field, BindingFlags.Instance | BindingFlags.NonPublic).SetValue(component, value);
+            return component;
+        }
+
+        /// <summary>The exceptions that the player logs while the action runs.</summary>
+        public static List<string> Exceptions(Action action)
+        {
+            var logged = new List<string>();
+            Application.LogCallback record = (text, trace, type) => { if (type == LogType.Exception) logged.Add(text); };
+            Application.logMessageReceived += record;
+            try
+            {
+                action();
+            }
+            finally
+            {
+                Application.logMessageReceived -= record;
+            }
+            return logged;
         }
     }
 
@@ -165,6 +209,146 @@ namespace ElviTra.Tests
             Assert.Contains("Analytics: PrideTra.Games.GameStartedMessage {gameName=ThrowGame}", events);
             string completed = Assert.Single(events, e => e.StartsWith("Analytics: PrideTra.Games.GameCompletedMessage"));
             Assert.Matches(@"\{gameName=ThrowGame, frameRate=[1-9]", completed);
+        }
+
+        [Fact]
+        public void Booklets_TakeTheLeftAndRightSubjectsOfTheTheme_AsFarAsTheyReach()
+        {
+            Game.Boot();
+            ElviTraSettings.Theme = 1;
+            MessageSystem.BroadCastToAll(new ThemeChangedMessage(1));
+            Assert.True(Game.RunUntil(() => GameFilter.GetValidSubjects().Count == 6));
+
+            // The fewest booklets the village takes: three on the left, one on the right.
+            GameObject village = Game.Object("village");
+            List<Booklet> booklets = Enumerable.Range(0, 4).Select(i =>
+            {
+                GameObject booklet = Game.Object("booklet " + i, village.transform);
+                GameObject pages = Game.Object("pages", booklet.transform);
+                pages.AddComponent<Animator>();
+                pages.AddComponent<BookletContentLoader>();
+                return booklet.AddComponent<Booklet>();
+            }).ToList();
+            Game.Add<BookletManager>(village, ("_bookletOrder", booklets));
+            village.SetActive(true);
+            try
+            {
+                Assert.Empty(Game.Exceptions(Player.Frame));
+                Assert.Equal(new[] { SubjectName.StartToRead, SubjectName.Linguistics, SubjectName.None, SubjectName.CreativeWriting },
+                    booklets.Select(b => b.Subject));
+            }
+            finally
+            {
+                UnityEngine.Object.Destroy(village);
+                Player.Frame();
+            }
+        }
+
+        [Fact]
+        public void ProgressBar_ProgressedPastItsLastPart_StaysFull()
+        {
+            Game.Boot();
+            GameObject ui = Game.Object("progress bar");
+            RectTransform Rect(string name) => Game.Object(name, ui.transform).AddComponent<RectTransform>();
+            GameObject instructions = Game.Object("instructions", ui.transform);
+            instructions.AddComponent<Text>();
+            RectTransform paper = Rect("paper");
+            var bar = Game.Add<ProgressBar>(ui, ("_mask", Rect("mask")), ("_paper", paper), ("_dividers", Rect("dividers")),
+                ("_dividerPrefab", Rect("divider")), ("_backDividers", Rect("back dividers")), ("_backDividerPrefab", Rect("back divider")),
+                ("_instructions", instructions.AddComponent<AdditionalInstruction>()));
+            ui.SetActive(true);
+            try
+            {
+                bar.SetPartCount(3);
+                MessageSystem.BroadCastToAll(new GameInitializedMessage());
+                for (int i = 0; i < 4; i++)
+                {
+                    bar.Progress();
+                    Player.RunFor(4f);
+                }
+                Assert.False(paper.gameObject.activeSelf);
+            }
+            finally
+            {
+                UnityEngine.Object.Destroy(ui);
+                Player.Frame();
+            }
+        }
+
+        [Fact]
+        public void MonthDecoration_HiddenWhilePoppingIn_AppearsAgainAtItsFullSize()
+        {
+            Game.Boot();
+            GameObject go = Game.Object("decoration");
+            var decoration = go.AddComponent<MonthDecoration>();
+            decoration.Month = YearCircle.GetCurrentMonth();
+            decoration.MaxAppearDelay = 0;
+            decoration.PopupCurve = (AdditiveTransformation)ScriptableObject.CreateInstance(typeof(AdditiveTransformation));
+            go.SetActive(true);
+            try
+            {
+                Player.Frame();
+                decoration.Appear();
+                Player.RunFor(decoration.PopupTime / 2);
+                decoration.Hide();
+                Player.RunFor(decoration.PopupTime * 2);
+                decoration.Appear();
+                Player.RunFor(decoration.PopupTime * 2);
+                Assert.Equal(Vector3.one, go.transform.localScale);
+            }
+            finally
+            {
+                UnityEngine.Object.Destroy(go);
+                Player.Frame();
+            }
+        }
+
+        [Fact]
+        public async Task Reshuffling_AListOfEqualItems_Ends()
+        {
+            var words = new List<string> { "kat", "kat", "kat" };
+            Task<List<string>> shuffle = Task.Run(() => words.RandomiseAllowNoRepitition());
+            Assert.Same(shuffle, await Task.WhenAny(shuffle, Task.Delay(TimeSpan.FromSeconds(5))));
+            Assert.Equal(words, await shuffle);
+        }
+
+        [Fact]
+        public void SoundButtons_FollowTheMuteToggles_AndLetGoOfThemWhenDestroyed()
+        {
+            Game.Boot();
+            AudioMixerController mixer = AudioMixerController.Instance;
+            typeof(AudioMixerController).GetField("_mixer", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(mixer, new AudioMixer());
+            GameObject settings = Game.Object("sound settings");
+            GameObject musicOff = null, voiceOff = null;
+            T Button<T>(string name, ref GameObject off) where T : Component
+            {
+                GameObject button = Game.Object(name, settings.transform);
+                off = Game.Object("off", button.transform);
+                return Game.Add<T>(button, ("_onState", Game.Object("on", button.transform)), ("_offState", off));
+            }
+            var music = Button<MusicButton>("music", ref musicOff);
+            var voice = Button<VoiceButton>("voice", ref voiceOff);
+            settings.SetActive(true);
+            var released = new List<object>();
+            MessageSystem.RemoveListenerHandler record = e => released.Add(e.Callback.Target);
+            MessageSystem.OnListenerRemoved += record;
+            try
+            {
+                mixer.ToggleMusic();
+                mixer.ToggleSound();
+                Assert.Equal((mixer.MusicIsMuted, mixer.SoundIsMuted), (musicOff.activeSelf, voiceOff.activeSelf));
+
+                UnityEngine.Object.Destroy(settings);
+                Player.Frame();
+                mixer.ToggleMusic();
+                mixer.ToggleSound();
+            }
+            finally
+            {
+                MessageSystem.OnListenerRemoved -= record;
+            }
+            Assert.Contains(released, target => ReferenceEquals(target, music));
+            Assert.Contains(released, target => ReferenceEquals(target, voice));
         }
     }
 }

@@ -5,6 +5,8 @@ using PrideTra;
 using PrideTra.Games.SoupFest;
 using PrideTra.Games.Theater;
 using PrideTra.Games.ThrowGame;
+using PrideTra.Messages;
+using UnityEngine;
 using Xunit;
 
 namespace ElviTra.Tests
@@ -79,6 +81,92 @@ namespace ElviTra.Tests
                 Assert.DoesNotContain(question.Question, wrong);
             }
             Game.AssertContentForThemes(provider);
+        }
+
+        /// <summary>A stage slot holding one character, built as the Theater scene holds them.</summary>
+        static TheaterPosition Slot(GameObject stage, string name)
+        {
+            GameObject slot = Game.Object(name, stage.transform);
+            GameObject character = Game.Object(name + " character", slot.transform);
+            Transform anchor = Game.Object("anchor", character.transform).transform;
+            FlipReactor Reactor(string part) => Game.Object(part, anchor).AddComponent<FlipReactor>();
+            character.AddComponent<Collider>();
+            character.AddComponent<Draggable>();
+            Game.Add<TheaterCharacter>(character, ("_generalAnchor", anchor), ("_poseAnchor", Reactor("poses")), ("_removeButton", Reactor("remove")),
+                ("_flipButton", Reactor("flip")), ("_elementSlider", Game.Object("slider", anchor).transform));
+            return Game.Add<TheaterPosition>(slot, ("_lightBeam", Game.Object("beam", slot.transform)));
+        }
+
+        /// <summary>Builds the slots, starts an act with the exercise's characters and runs the scenario; then clears the stage.</summary>
+        static void OnStage(string[] slots, string[] characters, Action<TheaterPosition[], CharacterData[]> scenario)
+        {
+            Game.Boot();
+            GameObject stage = Game.Object("stage");
+            TheaterPosition[] positions = slots.Select(name => Slot(stage, name)).ToArray();
+            Game.Add<TheaterPositionController>(stage, ("_positions", positions.ToList()));
+            var exercise = new TheaterExercise(null);
+            foreach (string name in characters)
+            {
+                var character = new CharacterData(name, null);
+                character.AddPose(new PoseData(name + "_staan", new GameObject(name + "_staan"), null));
+                exercise.AddCharacter(character);
+            }
+            stage.SetActive(true);
+            try
+            {
+                Player.Frame();
+                MessageSystem.BroadCastToAll(new PrideTra.Games.Theater.ExerciseStartedMessage(exercise));
+                MessageSystem.BroadCastToAll(new NewActStartedMessage());
+                scenario(positions, exercise.Characters.ToArray());
+            }
+            finally
+            {
+                UnityEngine.Object.Destroy(stage);
+                Player.Frame();
+            }
+        }
+
+        static GameObject Beam(TheaterPosition slot) => slot.transform.Find("beam").gameObject;
+
+        [Fact]
+        public void Theater_ACharacterBoardTap_StandsAndSelectsItsCharacter_WithASlotLeftEmpty()
+        {
+            OnStage(new[] { "left", "right" }, new[] { "Vos" }, (slots, characters) =>
+            {
+                MessageSystem.BroadCastToAll(new CharacterBoardClickedMessage(characters[0]));
+
+                Assert.True(slots[0].GetComponentInChildren<TheaterCharacter>().IsActive);
+                Assert.True(Beam(slots[0]).activeSelf);
+                Assert.False(Beam(slots[1]).activeSelf);
+            });
+        }
+
+        [Fact]
+        public void Theater_DraggingAStandingCharacterAlongTheRow_SelectsOnlyIt()
+        {
+            OnStage(new[] { "left", "middle", "right" }, new[] { "Vos", "Beer", "Uil" }, (slots, characters) =>
+            {
+                MessageSystem.BroadCastToAll(new CharacterBoardClickedMessage(characters[0]));
+                MessageSystem.BroadCastToAll(new CharacterBoardClickedMessage(characters[1]));
+                var selected = new List<string>();
+                MessageSystem.GenericCallback<CharacterSelectedMessage> record = (m, s) => selected.Add(m.Character.Name);
+                MessageSystem.AddListener(record);
+                try
+                {
+                    // The fox is dragged over the bear's slot, then over the owl's slot.
+                    TheaterCharacter fox = slots[0].GetComponentInChildren<TheaterCharacter>();
+                    fox.GetComponent<Draggable>().OnBeginDrag(null);
+                    slots[1].gameObject.SendMessage("OnTriggerEnter", fox.GetComponent<Collider>());
+                    slots[2].gameObject.SendMessage("OnTriggerEnter", fox.GetComponent<Collider>());
+                }
+                finally
+                {
+                    MessageSystem.RemoveListener(record);
+                }
+
+                Assert.Equal(new[] { "Vos" }, selected);
+                Assert.Equal(new[] { "Uil", "Beer", "Vos" }, slots.Select(s => s.GetComponentInChildren<TheaterCharacter>().Data.Name));
+            });
         }
     }
 }

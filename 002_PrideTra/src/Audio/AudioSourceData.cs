@@ -60,7 +60,7 @@ namespace PrideTra.Audio
             spatialBlend = 0f;
             spatialize = false;
             spatializePostEffects = false;
-            reverbZoneMix = 0f;
+            reverbZoneMix = 1f;
             bypassEffects = false;
             bypassListenerEffects = false;
             bypassReverbZones = false;

@@ -22,6 +22,7 @@ namespace PrideTra.Games
 		private readonly float _minimumScaleRatio = 0.8f;
 
 		private AudioClip _audio;
+		private Vector3? _originalScale;
 
 
 		private void Start()
@@ -32,9 +33,9 @@ namespace PrideTra.Games
 
 		public void Show()
 		{
-			// The pulse shrinks to 80% of the current scale over 0.125 s and returns over another
-			// 0.125 s, so it ends where it began.
-			var originalScale = transform.localScale;
+			// The pulse shrinks to 80% of the scale found at the first Show over 0.125 s and returns
+			// over another 0.125 s, so a Show during a running pulse still ends at full size.
+			var originalScale = _originalScale ??= transform.localScale;
 
 			var sequence = DOTween.Sequence();
 			sequence.Append(transform.DOScale(originalScale * _minimumScaleRatio, _scaleTime));

@@ -123,14 +123,14 @@ namespace PrideTra.Helpers
                 //Check if the first item ends up being the same as the last
                 T firstItem;
                 // Reshuffles until the first item no longer Equals the item that was last before
-                // the shuffle.
+                // the shuffle, unless every item Equals it.
                 do
                 {
                     //Shuffle the list, randomize each item
                     collection = collection.OrderBy(item => UnityEngine.Random.value).ToList();
                     //Set firstItem to the first item in the collection
                     firstItem = collection.First();
-                } while (firstItem.Equals(lastItem)); //Ensure that the first item is not the same as the last item
+                } while (firstItem.Equals(lastItem) && collection.Any(item => !item.Equals(lastItem))); //Ensure that the first item is not the same as the last item
             }
             return collection;
         }

@@ -22,6 +22,10 @@ namespace PrideTra.UI {
             MessageSystem.AddListener<MusicMuteChangedMessage>(OnMusicMuteChanged);
         }
 
+        private void OnDestroy() {
+            MessageSystem.RemoveListener<MusicMuteChangedMessage>(OnMusicMuteChanged);
+        }
+
         public void OnPointerClick(PointerEventData eventData) {
             AudioSourcePool.PlayUserInteraction();
 

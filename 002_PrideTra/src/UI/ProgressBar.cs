@@ -126,7 +126,7 @@ namespace PrideTra.UI {
         /// Show the next step in the progress bar
         /// </summary>
         public void Progress() {
-            if (_currentPart > 0)
+            if (_currentPart > 0 && _currentPart < _totalParts)
             {
                 _currentFrontDividers[_currentPart - 1].gameObject.SetActive(false);
             }

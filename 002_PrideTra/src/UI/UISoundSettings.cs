@@ -51,6 +51,7 @@ namespace PrideTra.UI
 			MessageSystem.RemoveListener<SoundMuteChangedMessage>(OnMuteChanged);
 			MessageSystem.RemoveListener<GameInitializedMessage>(OnGameTransition);
 			MessageSystem.RemoveListener<GameClosedMessage>(OnGameTransition);
+			CoroutineRunner.StopRoutine(_automaticHideRoutine);
 		}
 
 		private void Show()

@@ -24,6 +24,11 @@ namespace PrideTra.UI
 			MessageSystem.AddListener<SoundMuteChangedMessage>(OnSoundMuteChanged);
 		}
 
+		private void OnDestroy()
+		{
+			MessageSystem.RemoveListener<SoundMuteChangedMessage>(OnSoundMuteChanged);
+		}
+
 		public void OnPointerClick(PointerEventData eventData)
 		{
 			// The click sound plays before the toggle.

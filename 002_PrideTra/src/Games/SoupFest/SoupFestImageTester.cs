@@ -32,8 +32,9 @@ namespace PrideTra.Games.SoupFest
             }
             else
             {
-                // On failure _data stays null, and DoTest still runs afterwards.
+                // On failure _data stays null, so there is nothing to test.
                 Debug.LogFormat("error_{0}_assetbundles_load_failed", bundleName);
+                yield break;
             }
 
             DoTest();

@@ -68,9 +68,9 @@ namespace PrideTra.Games.Theater
             // Should you need a refresher on DOTween Except: http://dotween.demigiant.com/documentation.php
             _visual.DOKill(false); // Complete: false because we need to add to the end of this when going into hidden else it just snap backs
 
-            // Unlike Show, this sequence is not stored, so a later Show cannot kill it; only the
-            // DOKill on the visual stops its tweens.
-            var sequence = DOTween.Sequence();
+            // Stored like Show's sequence, so a later Show or Hide kills it.
+            _showTweenSequence?.Kill(false);
+            var sequence = _showTweenSequence = DOTween.Sequence();
             if (goDownFirst && _visual.localPosition.y != (_startY + _hideDelta))
             {
                 sequence.Append(_visual.DOLocalMoveY(_startY + _hideDelta, _moveDowntime)
@@ -91,6 +91,7 @@ namespace PrideTra.Games.Theater
             // Clicks stop at once even while the board is still sinking.
             _isClickable = false;
             _visual.DOKill(false); // Complete: false because we just snap if they are not the same
+            _showTweenSequence?.Kill(false); // A rise still playing would lift the board again and make it clickable
 
             if (!force)
             {

@@ -86,9 +86,8 @@ namespace PrideTra.Games.Theater
 
         private void OnCharacterSelected(CharacterSelectedMessage message, object sender)
         {
-            // Data is dereferenced without a check, so this listener assumes SetData ran before
-            // any selection is broadcast.
-            if (message.Character.Name != Data.Name)
+            // A character without data matches no selection and closes its controllers.
+            if (message.Character.Name != Data?.Name)
             {
                 this.SetControllersActive(false);
             }

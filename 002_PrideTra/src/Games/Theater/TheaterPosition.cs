@@ -62,7 +62,7 @@ namespace PrideTra.Games.Theater
         {
             // Characters are matched by name, so two characters sharing a name would both react to
             // one click.
-            if (message.Character.Name == _character.Data.Name)
+            if (message.Character.Name == _character.Data?.Name)
             {
                 if (!_character.IsActive)
                 {
@@ -150,9 +150,8 @@ namespace PrideTra.Games.Theater
 
         private void OnCharacterSelected(CharacterSelectedMessage message, object sender)
         {
-            // Data.Name is read before Data is null-checked, so the check below only guards the
-            // branch after the name matched.
-            if (_character.Data.Name == message.Character.Name)
+            // A character without data has no name to match, so its slot is deselected.
+            if (_character.Data?.Name == message.Character.Name)
             {
                 if (_character.Data != null)
                 {
@@ -183,8 +182,8 @@ namespace PrideTra.Games.Theater
 
         private void SwapCharacters(TheaterCharacter other, bool doSelection = true)
         {
-            // A character not parented under a slot is not moved, but the selection below still
-            // toggles.
+            // A character not parented under a slot is not moved, but with doSelection the
+            // selection below still toggles.
             TheaterPosition otherCharactersPosition = other.GetComponentInParent<TheaterPosition>();
 
             if (otherCharactersPosition != null)
@@ -195,11 +194,11 @@ namespace PrideTra.Games.Theater
                 MessageSystem.BroadCastToAll(new CharacterSwappedMessage(), this);
             }
 
-            if (_isSelected)
+            if (_isSelected && doSelection)
             {
                 Deselect();
             }
-            else
+            else if (doSelection)
             {
                 Select();
             }
