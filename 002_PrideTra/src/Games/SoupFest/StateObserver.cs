@@ -17,6 +17,8 @@ namespace PrideTra.Games.SoupFest
 
         public void Awake()
         {
+            // A game left mid-round leaves the static flags set, so a new observer starts clear.
+            MoleIsReadyToThrow = BearIsTalking = false;
             MessageSystem.AddListener<MoleReadyToThrowMessage>(OnMoleReadyToThrow);
             MessageSystem.AddListener<ContainerSelectedMessage>(OnContainerSelected);
             MessageSystem.AddListener<BearStartSpeakingMessage>(OnBearSpeaking);
