@@ -98,6 +98,14 @@ namespace ElviTra.Tests
             return component;
         }
 
+        /// <summary>The call's result, which must come within a few seconds: a call that never ends fails the test instead of hanging it.</summary>
+        public static T Finishes<T>(Func<T> call)
+        {
+            Task<T> task = Task.Run(call);
+            Assert.True(task.Wait(TimeSpan.FromSeconds(5)), "The call did not finish.");
+            return task.Result;
+        }
+
         /// <summary>The exceptions that the player logs while the action runs.</summary>
         public static List<string> Exceptions(Action action)
         {
@@ -304,12 +312,10 @@ namespace ElviTra.Tests
         }
 
         [Fact]
-        public async Task Reshuffling_AListOfEqualItems_Ends()
+        public void Reshuffling_AListOfEqualItems_Ends()
         {
             var words = new List<string> { "kat", "kat", "kat" };
-            Task<List<string>> shuffle = Task.Run(() => words.RandomiseAllowNoRepitition());
-            Assert.Same(shuffle, await Task.WhenAny(shuffle, Task.Delay(TimeSpan.FromSeconds(5))));
-            Assert.Equal(words, await shuffle);
+            Assert.Equal(words, Game.Finishes(() => words.RandomiseAllowNoRepitition()));
         }
 
         [Fact]

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Reflection;
 using System.Threading;
-using System.Threading.Tasks;
 using PrideTra;
 using PrideTra.Games;
 using PrideTra.Games.AirBalloon;
@@ -46,7 +45,7 @@ namespace ElviTra.Tests
             LoadContent(provider, "<AirBalloonData><WordGroups><WordGroup><Words><Word IsBasic=\"true\" Value=\"maan\" Audio=\"maan\" /></Words>"
                 + "<StartTheme>1</StartTheme><EndTheme>1</EndTheme></WordGroup></WordGroups></AirBalloonData>");
 
-            List<AirBalloonExercise> words = Finishes(provider.GetExercise);
+            List<AirBalloonExercise> words = Game.Finishes(provider.GetExercise);
 
             Assert.Equal(Enumerable.Repeat("maan", AirBalloonController.NumberOfExercises), words.Select(w => w.Question));
         }
@@ -78,7 +77,7 @@ namespace ElviTra.Tests
             LoadContent(provider, "<BicycleRaceData><Exercises><Exercise StartTheme=\"1\" EndTheme=\"1\"><SubjectText>Leg de letter.</SubjectText>"
                 + "<Answers><Answer Value=\"a\" /></Answers></Exercise></Exercises></BicycleRaceData>");
 
-            BicycleRaceExercise exercise = Finishes(provider.GetExercise);
+            BicycleRaceExercise exercise = Game.Finishes(provider.GetExercise);
 
             Assert.Equal("a", Assert.Single(exercise.Answers).Text);
         }
@@ -124,7 +123,7 @@ namespace ElviTra.Tests
             Application.logMessageReceived += hold;
             try
             {
-                Assert.Null(Finishes(provider.GetExercise));
+                Assert.Null(Game.Finishes(provider.GetExercise));
             }
             finally
             {
@@ -183,8 +182,7 @@ namespace ElviTra.Tests
             board.AddComponent<Animator>();
             new GameObject("text").AddComponent<Text>().transform.SetParent(board.transform);
             var answerBoard = board.AddComponent<CataokeBoard>();
-            var singer = cat.AddComponent<Cat>();
-            typeof(Cat).GetField("_associatedAnswerBoard", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(singer, answerBoard);
+            var singer = Game.Add<Cat>(cat, ("_associatedAnswerBoard", answerBoard));
             cat.SetActive(true);
             var heard = new List<string>();
             MessageSystem.GenericCallback<BoardClickedMessage> clicked = (m, s) => heard.Add("board clicked");
@@ -223,14 +221,6 @@ namespace ElviTra.Tests
         {
             typeof(ExerciseProvider<TData, TExercise>).GetProperty("Data", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(provider, data.DeserializeXml<TData>());
             Game.LoadContent(provider, 1);
-        }
-
-        /// <summary>The call's result, which must come within a few seconds: a call that never ends fails the test instead of hanging it.</summary>
-        static T Finishes<T>(Func<T> call)
-        {
-            Task<T> task = Task.Run(call);
-            Assert.True(task.Wait(TimeSpan.FromSeconds(5)), "The call did not finish.");
-            return task.Result;
         }
     }
 }

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using System.Reflection;
 using PrideTra;
 using PrideTra.Games;
 using PrideTra.Games.ChickenCoop;
@@ -95,8 +94,7 @@ namespace ElviTra.Tests
             var anchor = new GameObject("anchor").transform;
             var balloons = new[] { -1f, 1f }.Select(x =>
             {
-                var balloon = new GameObject("balloon").AddComponent<PendulumSolver>();
-                typeof(PendulumSolver).GetField("_settings", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(balloon, settings);
+                var balloon = Game.Add<PendulumSolver>(new GameObject("balloon"), ("_settings", settings));
                 balloon.SetAnchor(anchor);
                 balloon.transform.position = new Vector3(x, 1, 0);
                 return balloon;

@@ -104,7 +104,7 @@ namespace PrideTra.Games.Cataoke
         /// </summary>
         public void OnPointerClick(PointerEventData eventData)
         {
-            if (StateObserver.UserInputPossible && _isClickable)
+            if (IsClickable)
             {
                 AudioSourcePool.PlayUserInteraction();
                 MessageSystem.BroadCastToOthers(new BoardClickedMessage(), this);
