@@ -74,7 +74,7 @@ namespace ElviTra.Tests
 
         public Bucket(string versionInfo = null)
         {
-            foreach (string folder in Directory.GetDirectories(Path.Combine(Temp.Repo, "002_PrideTra", "Bundles")))
+            foreach (string folder in Directory.GetDirectories(Path.Combine(Temp.Repo, "PrideTra", "Bundles")))
             {
                 string copy = Directory.CreateDirectory(Path.Combine(Bundles, Path.GetFileName(folder))).FullName;
                 foreach (string file in Directory.GetFiles(folder))
