@@ -13,12 +13,12 @@ namespace PrideTra
 		{
 			// If several settings share the current month, the last one in the list wins; with no
 			// match the scene's sky stays unchanged.
-			foreach (var t in _settings)
+			foreach (var setting in _settings)
 			{
-				if (t.Month == YearCircle.GetCurrentMonth())
+				if (setting.Month == YearCircle.GetCurrentMonth())
 				{
-					RenderSettings.skybox = t.Material;
-					RenderSettings.ambientLight = t.AmbientColor;
+					RenderSettings.skybox = setting.Material;
+					RenderSettings.ambientLight = setting.AmbientColor;
 				}
 			}
 		}

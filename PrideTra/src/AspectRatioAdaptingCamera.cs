@@ -14,7 +14,7 @@ namespace PrideTra
         private void Awake()
         {
             var aspectRatio = Camera.main.aspect;
-            var shouldFallback = false;
+            var foundExactMatch = false;
 
             foreach (var settings in _settings.Settings)
             {
@@ -25,12 +25,12 @@ namespace PrideTra
                     transform.localPosition = settings.Position;
                     transform.localRotation = settings.Rotation;
                     transform.localScale = settings.Scale;
-                    shouldFallback = true;
+                    foundExactMatch = true;
                     break;
                 }
             }
 
-            if (!shouldFallback)
+            if (!foundExactMatch)
             {
                 AspectRatioAdaptingCameraSettings closestAspectRatio = null;
                 var difference = float.MaxValue;

@@ -50,7 +50,7 @@ public sealed class BookletManager : MonoBehaviour
 		int bookletTotal = _bookletOrder.Count;
 		int subjectTotal = validSubjects.Count;
 
-		int lastPosition = 0;
+		int leftPosition = 0;
 		// Booklets 0 to 2 hold the left-side subjects and booklets from index 3 on hold the rest;
 		// _bookletOrder must have at least four entries, and more than three left subjects would
 		// write into the right side.
@@ -71,8 +71,8 @@ public sealed class BookletManager : MonoBehaviour
 			{
 				if(HasToBeLeft(validSubjects[i]))
 				{
-					_bookletOrder[lastPosition].SetSubject(validSubjects[i]);
-					lastPosition++;
+					_bookletOrder[leftPosition].SetSubject(validSubjects[i]);
+					leftPosition++;
 				}
 				else if (rightPosition < bookletTotal)
 				{

@@ -33,17 +33,17 @@ namespace PrideTra
 
         void Update()
         {
-            var temp = _color.a;
+            var alpha = _color.a;
             // Alpha moves in steps and is clamped to 0 or 1, so it reaches the target exactly and
             // animation stops.
-            IsAnimating = _target != temp;
+            IsAnimating = _target != alpha;
 
             if (IsAnimating)
             {
-                var direction = Mathf.Sign(_target - temp);
+                var direction = Mathf.Sign(_target - alpha);
                 // Unscaled time keeps fades running when the time scale is zero; at speed 3 a full
                 // fade takes about a third of a second.
-                _color.a = Mathf.Clamp01(temp + direction * fadeSpeed * Time.unscaledDeltaTime);
+                _color.a = Mathf.Clamp01(alpha + direction * fadeSpeed * Time.unscaledDeltaTime);
                 _fadeTexture.SetPixel(x:0, y:0, color: _color);
                 _fadeTexture.Apply();
             }

@@ -71,25 +71,25 @@ public sealed class HUBMachine : AbstractStateMachine<HUBMachine>
 	#region state transition handling
 	protected override void PerformTransition(ElviTraStateName from, ElviTraStateName to)
 	{
-		bool hasFoundReverseAnimation = false;
-		foreach (var state in _stateTransitionAnimations)
+		bool hasFoundAnimation = false;
+		foreach (var transition in _stateTransitionAnimations)
 		{
 			// The first entry matching both ends wins; without a match the next state is entered
 			// at once with no animation or sound.
-			if (state.From == from && state.To == to)
+			if (transition.From == from && transition.To == to)
 			{
-				hasFoundReverseAnimation = true;
-				_director.playableAsset = state.TimeLine;
+				hasFoundAnimation = true;
+				_director.playableAsset = transition.TimeLine;
 				BindCinemachineBrain();
 
 				var audioSourceData = new AudioSourceData();
 				audioSourceData.SetToAudioSourceDefaults();
 				audioSourceData.outputAudioMixerGroup = MonoSingleton<AudioMixerController>.Instance.HubMachineTransitionGroup;
-				audioSourceData.clip = state.AudioClip;
+				audioSourceData.clip = transition.AudioClip;
 
 				AudioSourcePool.Play(audioSourceData);
 
-				_director.Play(state.IsReversed);
+				_director.Play(transition.IsReversed);
 
 				// The next state is entered only after the full timeline duration, whether it
 				// plays forward or reversed.
@@ -98,7 +98,7 @@ public sealed class HUBMachine : AbstractStateMachine<HUBMachine>
 			}
 		}
 
-		if (!hasFoundReverseAnimation)
+		if (!hasFoundAnimation)
 		{
 			this.GoToNextState();
 		}                

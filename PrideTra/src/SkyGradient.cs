@@ -30,13 +30,13 @@ public class SkyGradient : MonoBehaviour
 		// Applies alpha 0 at start so the sky begins hidden.
 		UpdateVisual();
 
-		MessageSystem.AddListener<ThemeSelectedMessage>(OnStateEntered);
+		MessageSystem.AddListener<ThemeSelectedMessage>(OnThemeSelected);
 		MessageSystem.AddListener<GoBackToThemesMessage>(OnGoBackToThemes);
 	}
 
 	private void OnDestroy()
 	{
-		MessageSystem.RemoveListener<ThemeSelectedMessage>(OnStateEntered);
+		MessageSystem.RemoveListener<ThemeSelectedMessage>(OnThemeSelected);
 		MessageSystem.RemoveListener<GoBackToThemesMessage>(OnGoBackToThemes);
 	}
 
@@ -48,7 +48,7 @@ public class SkyGradient : MonoBehaviour
 	}
 
 	#region events
-	private void OnStateEntered(ThemeSelectedMessage message, object sender)
+	private void OnThemeSelected(ThemeSelectedMessage message, object sender)
 	{
 		// A running fade is stopped first, so fast back-and-forth never runs two fades that fight
 		// over the alpha.

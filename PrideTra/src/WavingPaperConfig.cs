@@ -7,8 +7,8 @@ public sealed class WavingPaperConfig : MonoBehaviour {
 	private int _materialId;
 
 	void Awake () {
-		int hashCode = gameObject.GetInstanceID();
+		int instanceId = gameObject.GetInstanceID();
 		// Instance IDs differ per object, so each one gets its own wave offset seed.
-		GetComponent<Renderer>().materials[_materialId].SetInt("_seedWaveOffset", hashCode);
+		GetComponent<Renderer>().materials[_materialId].SetInt("_seedWaveOffset", instanceId);
 	}
 }
