@@ -22,7 +22,7 @@ namespace PrideTra
                 }
                 else
                 {
-                    return PlayerPrefs.GetString("userGuid");
+                    return PlayerPrefs.GetString(guidKey);
                 }
             }
         }

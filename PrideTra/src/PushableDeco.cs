@@ -43,8 +43,7 @@ namespace PrideTra
                 // The push goes along the camera's view direction and is applied at the clicked
                 // point, so it also adds spin.
                 var pushForce = (Camera.main.transform.forward.normalized * _pushForce);
-                var pushPos = worldPos;
-                rb.AddForceAtPosition(pushForce, pushPos, ForceMode.Impulse);
+                rb.AddForceAtPosition(pushForce, worldPos, ForceMode.Impulse);
 
                 gameObject.SetActive(false);
                 // Runs on the shared runner because a coroutine on this object would stop when the
