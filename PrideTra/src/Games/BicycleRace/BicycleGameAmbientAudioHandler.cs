@@ -50,12 +50,12 @@ namespace PrideTra.Games.BicycleRace {
 			// A new AudioSource is added on each final-arch message; the fade coroutine removes it
 			// again.
 			_sprintSource = gameObject.AddComponent<AudioSource>();
-			var bgLoopData = new AudioSourceData();
-			bgLoopData.SetToMB20Effect();
-			bgLoopData.loop = true;
-			bgLoopData.clip = _sprintLoopClip;
-			bgLoopData.volume = _sprintLoopVolume;
-			bgLoopData.Apply(_sprintSource);
+			var sprintLoopData = new AudioSourceData();
+			sprintLoopData.SetToMB20Effect();
+			sprintLoopData.loop = true;
+			sprintLoopData.clip = _sprintLoopClip;
+			sprintLoopData.volume = _sprintLoopVolume;
+			sprintLoopData.Apply(_sprintSource);
 			_sprintSource.Play();
 		}
 
