@@ -92,14 +92,14 @@ namespace PrideTra.Games.Campfire
 			AudioClip audio = _audioClips.FindByName (exercise.Audio);
 			CampfireExercise result = new CampfireExercise (exercise.Word, audio);
 
-			int characterMod = 0;
+			int availableWrongCount = 0;
 			if(exercise.WrongAnswers != null)
 			{
-				characterMod = exercise.WrongAnswers.Count;
+				availableWrongCount = exercise.WrongAnswers.Count;
 			}
 			// The fewest correct answers that the available wrong answers can fill up to three;
 			// for example 1 wrong answer gives 2.
-			int wrongCorrect = Mathf.Max(nbCharacters - characterMod, 1);
+			int minCorrect = Mathf.Max(nbCharacters - availableWrongCount, 1);
 
 			int maxCorrect = 0;
 			int ctr = 0;
@@ -111,7 +111,7 @@ namespace PrideTra.Games.Campfire
 				ctr++;
 			}while(maxCorrect == nbCharacters && ctr < 3);
 
-			maxCorrect = Mathf.Max (maxCorrect, wrongCorrect);
+			maxCorrect = Mathf.Max (maxCorrect, minCorrect);
 
 			IEnumerable<Answer> correctAnswers = exercise.CorrectAnswers.OrderBy (answer => UnityEngine.Random.value).Take (maxCorrect);
 
