@@ -20,8 +20,7 @@ namespace PrideTra.Games.Campfire
 
 		public void AddAnswer(Texture2D image, bool isCorrect)
 		{
-			CampfireAnswer answer = new CampfireAnswer (image, isCorrect);
-			Answers.Add (answer);
+			Answers.Add (new CampfireAnswer (image, isCorrect));
 		}
 
 		public void ShuffleAnswers()
