@@ -62,20 +62,20 @@ namespace PrideTra.Games.Theater
             Show();
             gameObject.SetActive(true);        
 
-            var goToCake = transform.DOMove(position.EndPosition.position, _animateTime);
-            var goToPre = transform.DOMove(position.StartPosition.position, _animateTime);
+            var moveToEnd = transform.DOMove(position.EndPosition.position, _animateTime);
+            var moveBackToStart = transform.DOMove(position.StartPosition.position, _animateTime);
 
             // Order matters: move in, wait, flash, wait, move back, then hide and report. The done
             // message carries the act from the start message.
             var seq = DOTween.Sequence()
-                .Append(goToCake)
+                .Append(moveToEnd)
                 .AppendInterval(_waitTime)
                 .AppendCallback(() =>
                 {
                     MessageSystem.BroadCastToOthers(new PhotographerFlashMessage(), this);
                 })
                 .AppendInterval(_waitTime)
-                .Append(goToPre)
+                .Append(moveBackToStart)
                 .AppendCallback(() =>
                 {
                     Hide();

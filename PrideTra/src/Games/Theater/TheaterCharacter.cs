@@ -109,9 +109,9 @@ namespace PrideTra.Games.Theater
         /// Shuffle runs before the first pose is set, so on first use there is no selected pose and
         /// six fresh poses are drawn.
         /// </summary>
-        public void SetData(CharacterData allPoses)
+        public void SetData(CharacterData data)
         {
-            Data = allPoses;
+            Data = data;
             ShufflePoses();
             // Throws if AllPoses is empty, since AvailablePoses would then be empty too.
             SetPose(Data.AvailablePoses[0]); // Set first
