@@ -34,9 +34,9 @@ namespace PrideTra.Games.ThrowGame
 
 		private void OnStartExerciseMessage(StartThrowGameExerciseMessage message, object sender)
 		{
-			if (setups.Length != 4)
+			if (setups.Length != ThrowGameController.NbAnswerSetups)
 			{
-				Debug.LogFormat(this, "The AnswerSetupContainer needs to have {0} setups assigned", 4);
+				Debug.LogFormat(this, "The AnswerSetupContainer needs to have {0} setups assigned", ThrowGameController.NbAnswerSetups);
 				return;
 			}
 
@@ -46,7 +46,7 @@ namespace PrideTra.Games.ThrowGame
 
 			shuffledSetups[0].SetAnswer(message.Question.CorrectAnswer, true);
 
-			for (var i = 1; i < 4; i++)
+			for (var i = 1; i < ThrowGameController.NbAnswerSetups; i++)
 			{
 				// WrongAnswers needs at least three entries. Entries 0 to 2 go to the shuffled
 				// slots 1 to 3.
