@@ -20,19 +20,17 @@ namespace PrideTra.UI {
         /// <summary>
         /// Create a new game end message box
         /// </summary>
-        /// <param name="playAgainCallback">Callback to invoke when user presses "again"</param>
         /// <param name="toVillageCallback">Callback to invoke when user presses "game to village"</param>
+        /// <param name="playAgainCallback">Callback to invoke when user presses "again"</param>
         /// <param name="exitCallback">Callback to invoke when user presses "exit"</param>
-        public GameEndBox(Action playAgainCallback, Action toVillageCallback, Action exitCallback) {
+        public GameEndBox(Action toVillageCallback, Action playAgainCallback, Action exitCallback) {
             text = TextLocalization.Get("game_end_dialog");
-            // Button 0 is labelled "to village" yet runs playAgainCallback, and button 1 the
-            // reverse; the labels and actions follow these indexes as written.
             buttonTexts[0] = TextLocalization.Get("button_to_village");
             buttonTexts[1] = TextLocalization.Get("button_play_again");
             buttonTexts[2] = TextLocalization.Get("button_exit");
 
-            actions[0] = playAgainCallback;
-            actions[1] = toVillageCallback;
+            actions[0] = toVillageCallback;
+            actions[1] = playAgainCallback;
             actions[2] = exitCallback;
         }
 

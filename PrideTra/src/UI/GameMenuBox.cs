@@ -9,7 +9,7 @@ namespace PrideTra.UI {
     /// </summary>
     public class GameMenuBox : MessageBoxRequest {
         /// <summary>
-        /// Index 0 holds the continue callback, 1 the village callback, 2 the exit callback.
+        /// Index 0 holds the village callback, 1 the continue callback, 2 the exit callback.
         /// </summary>
         private Action[] actions = new Action[3];
         private string[] buttonTexts = new string[3];
@@ -20,19 +20,17 @@ namespace PrideTra.UI {
         /// <summary>
         /// Create a new game menu message box
         /// </summary>
-        /// <param name="continueCallback">Callback to invoke when user presses "continue"</param>
         /// <param name="toVillageCallback">Callback to invoke when user presses "game to village"</param>
+        /// <param name="continueCallback">Callback to invoke when user presses "continue"</param>
         /// <param name="exitCallback">Callback to invoke when user presses "exit"</param>
-        public GameMenuBox(Action continueCallback, Action toVillageCallback, Action exitCallback) {
+        public GameMenuBox(Action toVillageCallback, Action continueCallback, Action exitCallback) {
             text = TextLocalization.Get("game_menu_dialog");
-            // Button 0 is labelled "to village" yet runs continueCallback, and button 1 the
-            // reverse; labels and actions follow these indexes as written.
             buttonTexts[0] = TextLocalization.Get("button_to_village");
             buttonTexts[1] = TextLocalization.Get("button_continue");
             buttonTexts[2] = TextLocalization.Get("button_exit");
 
-            actions[0] = continueCallback;
-            actions[1] = toVillageCallback;
+            actions[0] = toVillageCallback;
+            actions[1] = continueCallback;
             actions[2] = exitCallback;
         }
 
