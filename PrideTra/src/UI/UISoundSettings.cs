@@ -81,8 +81,8 @@ namespace PrideTra.UI
 			}
 			else
 			{
-				_musicButton.DOLocalMoveX(_buttonXPosition, 0.3f).SetEase(Ease.InBack);
-				_effectsButton.DOLocalMoveX(_buttonXPosition, 0.3f).SetEase(Ease.InBack).SetDelay(0.15f);
+				_musicButton.DOLocalMoveX(_buttonXPosition, _buttonMoveDuration).SetEase(Ease.InBack);
+				_effectsButton.DOLocalMoveX(_buttonXPosition, _buttonMoveDuration).SetEase(Ease.InBack).SetDelay(0.15f);
 			}
 
 			_isShowing = false;
