@@ -75,7 +75,7 @@ namespace ElviTra.Tests
                 + "<Exercise><Text>De <b>kat</b> &amp; <![CDATA[<link=\"answer\">hond</link>]]></Text></Exercise></Exercises></CataokeData>")
                 .DeserializeXml<CataokeData>();
             string file = Path.Combine(Temp.Folder("data"), "Data.xml");
-            XmlSerializer.SerializeFromFile(file, data);
+            XmlSerializer.SerializeToFile(file, data);
 
             foreach (var read in new[] { data, XmlSerializer.DeserializeFromFile<CataokeData>(file) })
             {

@@ -7,10 +7,9 @@ namespace PrideTra.Helpers
     public static class XmlSerializer
     {
 		/// <summary>
-		/// Despite the name, this writes item to filename as indented UTF-8 and overwrites any
-		/// existing file.
+		/// Writes item to filename as indented UTF-8 and overwrites any existing file.
 		/// </summary>
-		public static void SerializeFromFile<T>(string filename, T item)
+		public static void SerializeToFile<T>(string filename, T item)
 		{
 			using (XmlTextWriter writer = new XmlTextWriter(filename, Encoding.UTF8))
 			{
