@@ -87,7 +87,7 @@ namespace PrideTra.Games.Cataoke
             }
 
             int wordIndex = TMP_TextUtilities.FindIntersectingWord(_text, eventData.position, eventData.pressEventCamera);
-            int index = TMP_TextUtilities.FindIntersectingLink(_text, eventData.position, eventData.pressEventCamera);
+            int linkIndex = TMP_TextUtilities.FindIntersectingLink(_text, eventData.position, eventData.pressEventCamera);
             
             // Word indexes match box indexes because DrawRectangles adds one box per word in word
             // order.
@@ -98,12 +98,12 @@ namespace PrideTra.Games.Cataoke
 
             // A link click takes precedence over a word click; a repeated click on an already
             // found link does nothing.
-            if (index != -1 && !_clickedLinkIndexes.Contains(index))
+            if (linkIndex != -1 && !_clickedLinkIndexes.Contains(linkIndex))
             {
-	            TMP_LinkInfo linkInfo = _text.textInfo.linkInfo[index];
+	            TMP_LinkInfo linkInfo = _text.textInfo.linkInfo[linkIndex];
 	            if (linkInfo.GetLinkID() == "answer")
 	            {
-		            _clickedLinkIndexes.Add(index);
+		            _clickedLinkIndexes.Add(linkIndex);
 		            // The word is recorded too, so clicking it again later is not counted as a
 		            // wrong word.
 		            _clickedWordIndexes.Add(wordIndex);
