@@ -76,13 +76,13 @@ namespace PrideTra.Games.ChickenCoop
             _letterBoxes = this.GetComponentsInChildren<Text>();
 
             MessageSystem.AddListener<WordFormedMessage>(OnWordFormed);
-            MessageSystem.AddListener<AllChicksAreVisibleMessage>(OnAllAvailableChicksOrVisible);
+            MessageSystem.AddListener<AllChicksAreVisibleMessage>(OnAllChicksAreVisible);
         }
 
         private void OnDestroy()
         {
             MessageSystem.RemoveListener<WordFormedMessage>(OnWordFormed);
-            MessageSystem.RemoveListener<AllChicksAreVisibleMessage>(OnAllAvailableChicksOrVisible);
+            MessageSystem.RemoveListener<AllChicksAreVisibleMessage>(OnAllChicksAreVisible);
         }
 
         public void PositionInScene(Transform parent)
@@ -151,7 +151,7 @@ namespace PrideTra.Games.ChickenCoop
             IsVisible = true;
         }
 
-        private void OnAllAvailableChicksOrVisible( AllChicksAreVisibleMessage message, object sender)
+        private void OnAllChicksAreVisible( AllChicksAreVisibleMessage message, object sender)
         {
             // Chicks already hidden, such as unused slots, stay unclickable.
             if (IsVisible) 

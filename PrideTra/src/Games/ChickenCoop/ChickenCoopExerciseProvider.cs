@@ -106,7 +106,7 @@ namespace PrideTra.Games.ChickenCoop
             var unusedLetterCount = Mathf.Min(4, 8 - targetLetterCount);
             var unusedLetters = new List<string>(unusedLetterCount);
 
-            bool doesLetterSetNeedOptimising;
+            bool containsLetterNotInWord;
             bool containsConfusingDoubles;
             bool containsTroubleMakers;
             // Redraws the whole set until at least one distractor is not in the word, the draws
@@ -114,7 +114,7 @@ namespace PrideTra.Games.ChickenCoop
             // such as "c" beside "ch".
             do
             {
-                doesLetterSetNeedOptimising = false;
+                containsLetterNotInWord = false;
                 containsConfusingDoubles = true;
                 containsTroubleMakers = false;
                 unusedLetters.Clear();
@@ -123,7 +123,7 @@ namespace PrideTra.Games.ChickenCoop
                     var aRandomLetter = _letters[UnityEngine.Random.Range(0, _letters.Count)];
                     if (!targetLetters.Contains(aRandomLetter))
                     {
-                        doesLetterSetNeedOptimising = true;
+                        containsLetterNotInWord = true;
                     }
 
                     if ((i > 0 && !unusedLetters.Contains(aRandomLetter)) || unusedLetterCount <= 1)
@@ -142,7 +142,7 @@ namespace PrideTra.Games.ChickenCoop
 
                     unusedLetters.Add(aRandomLetter);
                 }
-            } while ((containsConfusingDoubles || !doesLetterSetNeedOptimising) || containsTroubleMakers);
+            } while ((containsConfusingDoubles || !containsLetterNotInWord) || containsTroubleMakers);
 
             // Word units and distractors are shuffled together into the order the chicks show.
             var lettersPresented = targetLetters.Concat(unusedLetters).OrderBy(letter => Random.value).ToArray();

@@ -229,9 +229,9 @@ namespace PrideTra.Games.ChickenCoop
                 Quaternion startRotation = _chickAnimator.transform.rotation;
                 float distanceFactor = Mathf.Abs(other.transform.position.x - transform.position.x) / NestController.MaxDistanceBetweenNests;
                 float rotationAmount = _maxWrongReactionRotation * distanceFactor;
-                bool isAnsweringNestIsToRight = other.transform.position.x < transform.position.x;
-                string startlebool = isAnsweringNestIsToRight ? _chickStartleLeftBool : _chickStartleRightBool;
-                rotationAmount *= isAnsweringNestIsToRight ? -1 : 1;
+                bool isAnsweringNestToLeft = other.transform.position.x < transform.position.x;
+                string startlebool = isAnsweringNestToLeft ? _chickStartleLeftBool : _chickStartleRightBool;
+                rotationAmount *= isAnsweringNestToLeft ? -1 : 1;
                 _chickAnimator.transform.Rotate(Vector3.forward * rotationAmount);
                 _chickAnimator.SetBool(startlebool, true);
                 yield return new WaitForSeconds(_chickWrongFeedbackTime);

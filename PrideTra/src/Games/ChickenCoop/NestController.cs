@@ -104,8 +104,8 @@ namespace PrideTra.Games.ChickenCoop
             {
                 // Offset from the middle of the row: with 4 letters i = 0..3 gives -1.5, -0.5,
                 // 0.5, 1.5, and height is minus its square, giving an arch centred on the row.
-                float slopeStrength = (i - NbNeededLetters * 0.5f + 0.5f);
-                float height = -slopeStrength * slopeStrength * _slopeStrength;
+                float offsetFromMiddle = (i - NbNeededLetters * 0.5f + 0.5f);
+                float height = -offsetFromMiddle * offsetFromMiddle * _slopeStrength;
                 _nests[i].SetRequestedLetter(exerciseData.CorrectLetters[i]);
                 // X is centred the same way: 4 letters with offset 0.5 give -0.75, -0.25, 0.25,
                 // 0.75.
