@@ -73,8 +73,7 @@ namespace PrideTra.Games.ChickenCoop
         {
             for (int i = 0; i < _nests.Length; i++)
             {
-                Nest nest = Instantiate(_nestPrototype);
-                _nests[i] = nest;
+                _nests[i] = Instantiate(_nestPrototype);
                 _nests[i].PositionInScene(_nestAnchor);
             }
         }
