@@ -35,7 +35,7 @@ namespace PrideTra.Games.RaftingCrew
             MonoSingleton<UIController>.Instance.ProgressBar.SetPartCount(NbQuestions);
 
             MessageSystem.AddListener<QuestionStartedMessage>(OnQuestionStarted, null);
-            MessageSystem.AddListener<MouseSelectedForRaftMessage>(OnMouseLandedOnRaft, null);
+            MessageSystem.AddListener<MouseSelectedForRaftMessage>(OnMouseSelectedForRaft, null);
 
             MessageSystem.AddListener<ExerciseCompletedMessage>(OnExerciseCompleted, null);
 
@@ -65,7 +65,7 @@ namespace PrideTra.Games.RaftingCrew
             GameState = RaftingCrewState.PickingMouse;
         }
 
-        void OnMouseLandedOnRaft(MouseSelectedForRaftMessage message, object sender)
+        void OnMouseSelectedForRaft(MouseSelectedForRaftMessage message, object sender)
         {
             GameState = RaftingCrewState.ReadingStory;
         }
@@ -93,7 +93,7 @@ namespace PrideTra.Games.RaftingCrew
         void OnDestroy()
         {
             MessageSystem.RemoveListener<QuestionStartedMessage>(OnQuestionStarted, null);
-            MessageSystem.RemoveListener<MouseSelectedForRaftMessage>(OnMouseLandedOnRaft, null);
+            MessageSystem.RemoveListener<MouseSelectedForRaftMessage>(OnMouseSelectedForRaft, null);
             MessageSystem.RemoveListener<ExerciseCompletedMessage>(OnExerciseCompleted, null);
             MessageSystem.RemoveListener<EndSequenceEndedMessage>(OnEndSequenceEnded, null);
         }

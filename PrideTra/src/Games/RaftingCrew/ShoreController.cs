@@ -37,14 +37,14 @@ namespace PrideTra.Games.RaftingCrew
         void Awake()
         {
             MessageSystem.AddListener<ExerciseStartedMessage>(OnExerciseStarted, null);
-            MessageSystem.AddListener<MouseSelectedForRaftMessage>(OnMouseLandedOnRaft, null);
+            MessageSystem.AddListener<MouseSelectedForRaftMessage>(OnMouseSelectedForRaft, null);
             MessageSystem.AddListener<ContinueClickedMessage>(OnContinueClicked, null);
         }
 
         void OnDestroy()
         {
             MessageSystem.RemoveListener<ExerciseStartedMessage>(OnExerciseStarted, null);
-            MessageSystem.RemoveListener<MouseSelectedForRaftMessage>(OnMouseLandedOnRaft, null);
+            MessageSystem.RemoveListener<MouseSelectedForRaftMessage>(OnMouseSelectedForRaft, null);
             MessageSystem.RemoveListener<ContinueClickedMessage>(OnContinueClicked, null);
         }
 
@@ -80,7 +80,7 @@ namespace PrideTra.Games.RaftingCrew
             }
         }
         
-        void OnMouseLandedOnRaft(MouseSelectedForRaftMessage message, object sender)
+        void OnMouseSelectedForRaft(MouseSelectedForRaftMessage message, object sender)
         {
             MonoSingleton<UIController>.Instance.ProgressBar.ShowMessage("raftingcrew_tellstoryinstruction");
             // The raft resumes base speed over half a second once a mouse is chosen.

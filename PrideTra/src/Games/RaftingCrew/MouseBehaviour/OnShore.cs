@@ -10,9 +10,7 @@ namespace PrideTra.Games.RaftingCrew.MouseBehaviour
         protected override void OnEnter()
         {
             base.OnEnter();
-            // The handler's name says landed, but it is triggered by MouseSelectedForRaftMessage,
-            // which FallingOnRaft sends on entry.
-            MessageSystem.AddListener<MouseSelectedForRaftMessage>(OnMouseLandedOnRaft);
+            MessageSystem.AddListener<MouseSelectedForRaftMessage>(OnMouseSelectedForRaft);
         }
 
         public override void OnPointerDown(PointerEventData eventData)
@@ -36,10 +34,10 @@ namespace PrideTra.Games.RaftingCrew.MouseBehaviour
         protected override void OnExit()
         {
             base.OnExit();
-            MessageSystem.RemoveListener<MouseSelectedForRaftMessage>(OnMouseLandedOnRaft);
+            MessageSystem.RemoveListener<MouseSelectedForRaftMessage>(OnMouseSelectedForRaft);
         }
 
-        private void OnMouseLandedOnRaft(MouseSelectedForRaftMessage message, object sender)
+        private void OnMouseSelectedForRaft(MouseSelectedForRaftMessage message, object sender)
         {
             // Every mouse still on shore leaves once any mouse is dropped onto the raft.
             GoToState(ElviTraStateName.LeavingShore);
