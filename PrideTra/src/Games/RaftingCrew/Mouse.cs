@@ -413,9 +413,9 @@ namespace PrideTra.Games.RaftingCrew
         
         public void ShowDecorations()
         {
-            foreach (GameObject t in _decorations)
+            foreach (GameObject decoration in _decorations)
             {
-                t.SetActive(true);
+                decoration.SetActive(true);
             }
         }
 

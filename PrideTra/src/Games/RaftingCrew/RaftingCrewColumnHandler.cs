@@ -65,12 +65,12 @@ namespace PrideTra.Games.RaftingCrew
         {
             Gizmos.DrawWireSphere(transform.position, 0.2f);
 
-            var lineColor = Vector3.forward * 10f;
+            var lineOffset = Vector3.forward * 10f;
 
             for (int i = 0; i < ColumnCount; ++i)
             {
                 var pos = ProjectColumnPosition(transform.position, i);
-                Gizmos.DrawLine(pos, pos + lineColor);
+                Gizmos.DrawLine(pos, pos + lineOffset);
             }
         }
     }

@@ -104,14 +104,14 @@ namespace PrideTra.Games.RaftingCrew
                 _currentExercise = 0;
             }
 
-            var rfe = _exercises[_currentExercise];
+            var exercise = _exercises[_currentExercise];
             // The answer order is reshuffled each time an exercise is handed out, including on
             // repeats.
-            rfe.ShuffleAnswers();
+            exercise.ShuffleAnswers();
 
             _currentExercise++;
 
-            return rfe;
+            return exercise;
         }
     }
 }
