@@ -82,8 +82,8 @@ namespace PrideTra.Games.Platformer
             {
                 // The first slots get the question word and the rest random wrong words, which may
                 // repeat; the exercise shuffles them.
-                var add = j < amountOfCorrectWords ? group.Question : group.WrongWords[UnityEngine.Random.Range(0, group.WrongWords.Count)].Value;
-                words.Add(add);
+                var word = j < amountOfCorrectWords ? group.Question : group.WrongWords[UnityEngine.Random.Range(0, group.WrongWords.Count)].Value;
+                words.Add(word);
             }
 
             return new PlatformerExercise(group.Question, words, amountOfCorrectWords, _audioClips.FindByName(group.Audio));
