@@ -71,7 +71,7 @@ namespace PrideTra.Games.RaftingCrew
             localScale.x = _minXSize;
             transform.localScale = localScale;
 
-            transform.DOScaleX(1f, _scaleAnimDuration).SetEase(Ease.OutBack).OnComplete(() =>
+            transform.DOScaleX(_maxXSize, _scaleAnimDuration).SetEase(Ease.OutBack).OnComplete(() =>
             {
                 // The button appears only after the unfold, so it cannot be pressed mid animation.
                 _button.gameObject.SetActive(true);
@@ -88,7 +88,7 @@ namespace PrideTra.Games.RaftingCrew
             Vector3 localScale = Vector3.one;
             // Width is reset to full so the fold always runs the whole way, even from a partial
             // unfold.
-            localScale.x = 1f;
+            localScale.x = _maxXSize;
             transform.localScale = localScale;
 
             transform.DOScaleX(_minXSize, _scaleAnimDuration).SetEase(Ease.InBack).OnComplete(() =>
