@@ -77,7 +77,7 @@ namespace PrideTra.Games.KittenRescue
             }
 
             // Sorting by a random key gives the first shuffle.
-            _exercises = _exercises.OrderBy(concept => UnityEngine.Random.value).ToList();
+            _exercises = _exercises.OrderBy(exercise => UnityEngine.Random.value).ToList();
         }
 
         protected override KittenRescueExercise CreateExercise()

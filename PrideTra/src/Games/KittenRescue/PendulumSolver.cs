@@ -121,9 +121,9 @@ namespace PrideTra.Games.KittenRescue
             // Adding 360 to both sides cancels in the difference.
             float targetRotation = Vector3.SignedAngle(Vector3.up, anchorDirection, Vector3.forward) * _settings.RotationWeight + 360;
             float currentRotation = transform.rotation.eulerAngles.z + 360;
-            float difference2 = Mathf.DeltaAngle(currentRotation, targetRotation);
+            float angleDifference = Mathf.DeltaAngle(currentRotation, targetRotation);
 
-            _torque += difference2 * 0.8f;
+            _torque += angleDifference * 0.8f;
             transform.rotation = Quaternion.Euler(transform.rotation.eulerAngles.x, transform.rotation.eulerAngles.y, transform.rotation.eulerAngles.z + _torque);
 
             // Torque decays to 90% each step so the tilt settles instead of spinning.
