@@ -23,12 +23,12 @@ namespace PrideTra.Games.MoleTunnel
             }
 
             string bundleName = "moletunnel";
-            AssetBundle b = AssetBundleProvider.GetAssetBundle(bundleName);
-            if(b != null)
+            AssetBundle assetBundle = AssetBundleProvider.GetAssetBundle(bundleName);
+            if(assetBundle != null)
             {
-                var serializedData = b.LoadAsset<TextAsset>("Data.xml").text;
+                var serializedData = assetBundle.LoadAsset<TextAsset>("Data.xml").text;
                 _data = XmlSerializer.DeserializeXml<MoleTunnelData>(serializedData);
-                _images = b.LoadAllAssets<Texture2D>();
+                _images = assetBundle.LoadAllAssets<Texture2D>();
             }
             else
             {
@@ -41,11 +41,11 @@ namespace PrideTra.Games.MoleTunnel
 
         private void DoTest()
         {
-            foreach(var x in _data.Exercises)
+            foreach(var exercise in _data.Exercises)
             {
-                if(x.SubjectImage != null)
+                if(exercise.SubjectImage != null)
                 {
-                   var image = _images.FindByName(x.SubjectImage);
+                   var image = _images.FindByName(exercise.SubjectImage);
                 }
             }
         }
