@@ -87,8 +87,7 @@ namespace PrideTra.Games.KittenRescue
 
 			// The sender of this message is expected to be the balloon's anchor; it is moved onto
 			// the team's own anchor point.
-			var b = sender as BalloonAnchor;
-			b.MoveAndReAnchor(_balloonAnchor);
+			(sender as BalloonAnchor).MoveAndReAnchor(_balloonAnchor);
 		}
 
 		private void OnBalloonArrivedAtRescueTeam(BalloonArrivedAtRescueTeamMessage message, object sender)

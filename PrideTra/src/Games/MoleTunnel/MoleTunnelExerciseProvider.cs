@@ -67,7 +67,6 @@ namespace PrideTra.Games.MoleTunnel
         /// </summary>
         protected override void ParseData(MoleTunnelData data, AssetBundle bundle)
         {
-            var count = data.Exercises.Count;
             var tmpExercises = new List<MoleTunnelExercise>();
 
             foreach(var exerciseData in data.Exercises)
